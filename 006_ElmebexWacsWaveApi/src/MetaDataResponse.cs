@@ -1,0 +1,9 @@
+namespace Elmebex.Wacs.Wave.Api
+{
+    public class MetaDataResponse
+    {
+        public bool allUsers { get; set; }
+        public string[] instigators { get; set; }
+        public string level { get; set; }
+    }
+}
