@@ -11,7 +11,8 @@ namespace Elmebex.Wacs.Common.Util.Data
 			Information,
 			Warning,
 			Error,
-			Question
+			Question,
+			None
 		}
 
 		protected readonly MessageType _messageType;

@@ -70,7 +70,22 @@ namespace Elmebex.Wacs.Common.Util.Localization
         /// <summary>
         /// 사용자 정의 언어
         /// </summary>
-        USER_LANG13
+        USER_LANG13,
+        Korean,
+        English,
+        Spanish,
+        Finnish,
+        Poland,
+        France,
+        Italien,
+        Germany,
+        Turkish,
+        Czech,
+        Arabic,
+        Portuguese,
+        Russian,
+        ChineseSimplified,
+        Taiwan
     }
     #endregion
 }
