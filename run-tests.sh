@@ -1,17 +1,26 @@
 #!/usr/bin/env bash
 # Builds the solution and runs every test, starting what the tests need: an X display for the
-# WinForms controls. Stops what it started.
+# WinForms controls and the RabbitMQ broker (localhost:5672, guest). Stops what it started.
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 pids=()
-cleanup() { for p in "${pids[@]}"; do kill "$p" 2>/dev/null; done; }
+broker=0
+cleanup() {
+  for p in "${pids[@]}"; do kill "$p" 2>/dev/null; done
+  [ "$broker" = 1 ] && rabbitmqctl stop >/dev/null 2>&1
+}
 trap cleanup EXIT
 
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 & pids+=($!)
   export DISPLAY=:97
   sleep 1
+fi
+
+if ! rabbitmqctl status >/dev/null 2>&1; then
+  rabbitmq-server -detached >/dev/null 2>&1; broker=1
+  for i in $(seq 1 60); do rabbitmqctl status >/dev/null 2>&1 && break; sleep 2; done
 fi
 
 dotnet build Elmebex.Wacs.slnx -nologo -v q || exit 1

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RestSharp;
 using RestSharp.Authenticators;
+using RestSharp.Extensions;
 using RestSharp.Serialization;
 using System;
 using System.Collections.Generic;
@@ -375,7 +376,7 @@ namespace Elmebex.Wacs.Api
 
                     if (resp.StatusCode == HttpStatusCode.PaymentRequired)
                     {
-                        throw new WacsLicenseException();
+                        throw new WacsLicenseException(((int)resp.StatusCode).ToString(), resp.StatusCode.ToString());
                     }
 
                     if (resp.StatusCode == HttpStatusCode.Conflict)
@@ -1084,13 +1085,13 @@ namespace Elmebex.Wacs.Api
             return Execute<List<SoftTriggerEventRule>>(request);
         }
 
-        public virtual List<EventRule.WAVESourceControllerWacs> GetEventRuleByParam(string paramKey)
+        public virtual List<Model.EventRule.WAVESourceControllerWacs> GetEventRuleByParam(string paramKey)
         {
             var request = new RestRequest(Method.GET);
             string resouce = "/wave/softtrigger/getRuleByParam/" + paramKey;
             request.Resource = resouce;
 
-            return Execute<List<EventRule.WAVESourceControllerWacs>>(request);
+            return Execute<List<Model.EventRule.WAVESourceControllerWacs>>(request);
         }
 
         public bool UpdateWAVETSConnectionStatus(bool status)

@@ -1,7 +1,7 @@
 using Elmebex.Wacs.Api;
 using Elmebex.Wacs.Common.Logger;
 using Elmebex.Wacs.Wave.Api.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;

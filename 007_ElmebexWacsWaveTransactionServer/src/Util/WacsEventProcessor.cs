@@ -2,7 +2,7 @@ using Elmebex.Wacs.Api.Model;
 using Elmebex.Wacs.Api.Model.Events;
 using Elmebex.Wacs.Common.Logger;
 using Elmebex.Wacs.Wave.TransactionServer.Data.GenericEvent;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 

@@ -10,8 +10,8 @@ namespace Elmebex.Wacs.Api.Model.Events
     public class WacsEventSource
     {
         public int id { get; set; }
-        public uint boardNumber { get; set; }
-        public uint ioIndex { get; set; }
+        public int boardNumber { get; set; }
+        public int ioIndex { get; set; }
 
         public WacsEventSource() { }
     }
