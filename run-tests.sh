@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds the solution and runs every test, starting what the tests need: an X display for the
-# WinForms controls and the RabbitMQ broker (localhost:5672, guest). Stops what it started.
+# WinForms controls, the RabbitMQ broker (localhost:5672, guest) and the stand-ins with their
+# certificates (stubs/start.sh). Stops what it started.
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -8,6 +9,7 @@ pids=()
 broker=0
 cleanup() {
   for p in "${pids[@]}"; do kill "$p" 2>/dev/null; done
+  bash stubs/stop.sh
   [ "$broker" = 1 ] && rabbitmqctl stop >/dev/null 2>&1
 }
 trap cleanup EXIT
@@ -18,10 +20,8 @@ if [ -z "${DISPLAY:-}" ]; then
   sleep 1
 fi
 
-if ! rabbitmqctl status >/dev/null 2>&1; then
-  rabbitmq-server -detached >/dev/null 2>&1; broker=1
-  for i in $(seq 1 60); do rabbitmqctl status >/dev/null 2>&1 && break; sleep 2; done
-fi
+rabbitmqctl status >/dev/null 2>&1 || broker=1
+bash stubs/start.sh || exit 1
 
 dotnet build Elmebex.Wacs.slnx -nologo -v q || exit 1
 dotnet test Elmebex.Wacs.slnx --no-build -nologo 2>&1 | tee /tmp/wacs-test.log

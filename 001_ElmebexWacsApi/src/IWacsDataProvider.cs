@@ -10,5 +10,7 @@ namespace Elmebex.Wacs.Api
         string UserName { get; }
 
         List<Model.EventRule.WAVESourceControllerWacs> GetEventRuleByParam(string paramKey);
+
+        bool UpdateWAVETSConnectionStatus(bool status);
     }
 }

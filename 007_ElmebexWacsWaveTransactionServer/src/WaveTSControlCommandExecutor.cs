@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using Elmebex.Wacs.Api;
+using Elmebex.Wacs.Api.Model;
+using Elmebex.Wacs.Api.Model.EventRule.WaveTransfer;
+using Elmebex.Wacs.Common.Logger;
+using Elmebex.Wacs.Wave.Api;
+using Elmebex.Wacs.Wave.Api.Model;
+using Elmebex.Wacs.Wave.TransactionServer.ConfigurationManager.Model;
+using Unity;
+
+namespace Elmebex.Wacs.Wave.TransactionServer
+{
+    /// <summary>
+    /// Carries out the TS commands: it holds the WAVE connection and the soft-trigger listener
+    /// that ConnectWaveTS sets up.
+    /// </summary>
+    class WaveTSControlCommandExecutor : IWaveTSControlCommandExecutor, IDisposable
+    {
+        private readonly IUnityContainer _container;
+        private readonly WAVETransactionServerSettings _settings;
+        private readonly ILogger _logger;
+        private readonly IWacsDataProvider _wacsDataProvider;
+
+        private WaveTSConfiguration _configuration;
+        private IWaveConnection _wave;
+        private bool _waveIsConnected;
+        private WaveTSHttpListener _listener;
+
+        public WaveTSControlCommandExecutor(IUnityContainer container, WAVETransactionServerSettings settings)
+        {
+            _container = container;
+            _settings = settings;
+            _logger = container.Resolve<ILogger>();
+            _wacsDataProvider = container.Resolve<IWacsDataProvider>();
+        }
+
+        public WacsControlCommandResponse Execute(WacsControlCommand command)
+        {
+            WacsControlCommandResponse response = null;
+            if (command is ConnectWaveTSCommand connect)
+            {
+                response = Connect(connect.Configuration);
+            }
+            else if (command is GetWaveCamerasTSCommand)
+            {
+                response = GetCameras();
+            }
+            else if (command is RestarttWaveTSCommand)
+            {
+                response = Restart();
+            }
+            else
+            {
+                _logger.Warn("Not a TS command: " + command?.GetType().Name);
+            }
+            return response;
+        }
+
+        private ConnectWaveTSCommandResponse Connect(WaveTSConfiguration configuration)
+        {
+            _configuration = configuration;
+            ConnectWaveAndListen();
+            _wacsDataProvider.UpdateWAVETSConnectionStatus(_waveIsConnected && ListenerIsRunning);
+
+            return new ConnectWaveTSCommandResponse
+            {
+                WaveIsConnected = _waveIsConnected,
+                WaveTSIsConnected = ListenerIsRunning,
+                WaveTSServerIP = _settings.WaveTSAddress,
+                WaveTSServerPort = (int)_settings.WaveTSPort,
+                Result = _waveIsConnected && ListenerIsRunning ? WacsCommandResult.Success : WacsCommandResult.Failed
+            };
+        }
+
+        private GetWaveCamerasTSCommandResponse GetCameras()
+        {
+            var response = new GetWaveCamerasTSCommandResponse();
+            if (_waveIsConnected)
+            {
+                response.Server = _wave.Execute<WaveServer>(WaveRestAPIConstant.Resource.GetServers, null, WaveRestAPIConstant.Method.GET);
+                response.Cameras = _wave.Execute<List<WaveDevice>>(WaveRestAPIConstant.Resource.GetCameras, null, WaveRestAPIConstant.Method.GET);
+                response.Success = response.Server?.id != null && response.Cameras != null;
+            }
+            response.Result = response.Success ? WacsCommandResult.Success : WacsCommandResult.Failed;
+            return response;
+        }
+
+        private RestarttWaveTSCommandResponse Restart()
+        {
+            StopListener();
+            if (_configuration != null)
+            {
+                ConnectWaveAndListen();
+            }
+            var response = new RestarttWaveTSCommandResponse { WaveStatus = _waveIsConnected, TSStatus = ListenerIsRunning };
+            response.Success = response.WaveStatus && response.TSStatus;
+            response.Result = response.Success ? WacsCommandResult.Success : WacsCommandResult.Failed;
+            return response;
+        }
+
+        private bool ListenerIsRunning => _listener != null && _listener.IsRunning;
+
+        private void ConnectWaveAndListen()
+        {
+            _wave = new WaveRestClient(_configuration.WaveAddress, _configuration.WavePort, _configuration.WaveUser, _configuration.WavePassword, _logger);
+            _waveIsConnected = _wave.Connect();
+            _logger.Info($"WAVE {_configuration.WaveAddress}:{_configuration.WavePort} connected: {_waveIsConnected}");
+
+            StopListener();
+            _listener = new WaveTSHttpListener(_container, _settings.WaveTSPort, _configuration.TSUser, new NetworkCredential(string.Empty, _configuration.TSPassword ?? string.Empty).SecurePassword);
+            _listener.Start();
+        }
+
+        private void StopListener()
+        {
+            if (_listener != null)
+            {
+                if (_listener.IsRunning) _listener.Stop();
+                _listener = null;
+            }
+        }
+
+        public void Dispose()
+        {
+            StopListener();
+        }
+    }
+}

@@ -1,0 +1,62 @@
+#!/usr/bin/env python3
+"""Stand-in for the WACS gateway server: its REST API at https://127.0.0.1:PORT/api/v1/ with a JWT
+login, only the routes that the transaction server calls, answering from gateway-data.json (kept in
+memory while it runs). It grants no licence. Usage: gateway.py [port], 8080 by default."""
+import base64
+import hashlib
+import hmac
+import json
+import sys
+import time
+
+from standin import Reply, load, serve
+
+DATA = load("gateway-data.json")
+TOKENS = set()
+
+
+def b64(data):
+    return base64.urlsafe_b64encode(data).rstrip(b"=").decode()
+
+
+def make_token(account):
+    now = int(time.time())
+    claims = {"iss": "Elmebex Vision", "iat": now, "exp": now + 3600, "loginId": account["loginId"],
+              "companyId": account["companyId"], "role": account["role"]}
+    claims.update(DATA["messaging"])
+    signing_input = b64(json.dumps({"alg": "HS256", "typ": "JWT"}).encode()) + "." + b64(json.dumps(claims).encode())
+    signature = hmac.new(DATA["tokenKey"].encode(), signing_input.encode(), hashlib.sha256).digest()
+    return signing_input + "." + b64(signature)
+
+
+def authorized(request):
+    token = (request.headers.get("Authorization") or "").replace("Bearer ", "", 1).strip()
+    if token not in TOKENS:
+        raise Reply(401, {"message": "invalid token"})
+
+
+def login(request):
+    body = request.body or {}
+    if not body.get("password"):
+        raise Reply(400, {"message": "empty password"})
+    for account in DATA["accounts"]:
+        if account["loginId"] == body.get("loginId") and account["password"] == body["password"]:
+            token = make_token(account)
+            TOKENS.add(token)
+            return token
+    raise Reply(401, {"message": "wrong login id or password"})
+
+
+def update_status(request):
+    authorized(request)
+    DATA["waveConnectionStatus"] = bool(request.body)
+    return True
+
+
+ROUTES = [
+    ("POST", r"auth/login", login),
+    ("PUT", r"wave/configuration/updateStatus", update_status),
+]
+
+if __name__ == "__main__":
+    serve(int(sys.argv[1]) if len(sys.argv) > 1 else 8080, ROUTES, "/api/v1")
