@@ -53,9 +53,24 @@ def update_status(request):
     return True
 
 
+def controllers(request):
+    authorized(request)
+    return DATA["controllers"]
+
+
+def rule_by_param(request, param):
+    authorized(request)
+    for rule in DATA["softTriggers"]:
+        if rule["param"] == param:
+            return rule["controllers"]
+    return []
+
+
 ROUTES = [
     ("POST", r"auth/login", login),
     ("PUT", r"wave/configuration/updateStatus", update_status),
+    ("GET", r"system/controllers", controllers),
+    ("GET", r"wave/softtrigger/getRuleByParam/([^/]+)", rule_by_param),
 ]
 
 if __name__ == "__main__":

@@ -9,6 +9,8 @@ namespace Elmebex.Wacs.Api
     {
         string UserName { get; }
 
+        List<T> GetAll<T>(bool useCache = true) where T : Model.WacsBase, new();
+
         List<Model.EventRule.WAVESourceControllerWacs> GetEventRuleByParam(string paramKey);
 
         bool UpdateWAVETSConnectionStatus(bool status);

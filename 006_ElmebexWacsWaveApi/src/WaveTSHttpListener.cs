@@ -140,9 +140,10 @@ namespace Elmebex.Wacs.Wave.Api
 
                     _logger.Info(string.Format("Processor {0} awoken.", number));
 
-                    HttpListenerRequest message = messages.Take().Request;
+                    HttpListenerContext context = messages.Take();
 
-                    HandleRequestContent(message);
+                    HandleRequestContent(context.Request);
+                    context.Response.Close();
 
 
                     _logger.Info(string.Format("Processor {0} dequeued message.", number));

@@ -8,6 +8,7 @@ using Elmebex.Wacs.Common.Logger;
 using Elmebex.Wacs.Wave.Api;
 using Elmebex.Wacs.Wave.Api.Model;
 using Elmebex.Wacs.Wave.TransactionServer.ConfigurationManager.Model;
+using Newtonsoft.Json;
 using Unity;
 
 namespace Elmebex.Wacs.Wave.TransactionServer
@@ -110,7 +111,61 @@ namespace Elmebex.Wacs.Wave.TransactionServer
 
             StopListener();
             _listener = new WaveTSHttpListener(_container, _settings.WaveTSPort, _configuration.TSUser, new NetworkCredential(string.Empty, _configuration.TSPassword ?? string.Empty).SecurePassword);
+            _listener.RequestReceived += OnSoftTrigger;
             _listener.Start();
+        }
+
+        /// <summary>
+        /// A soft trigger pressed in WAVE: each source of the rule becomes one door or relay command
+        /// for the site of the controller with the rule's MAC.
+        /// </summary>
+        private void OnSoftTrigger(WaveHttpRequest request)
+        {
+            var controllers = _wacsDataProvider.GetAll<Controller>();
+            foreach (var ruleController in JsonConvert.DeserializeObject<List<WAVESourceController>>(request.JsonString))
+            {
+                var controller = controllers?.Find(c => string.Equals(c.MAC, ruleController.MAC, StringComparison.OrdinalIgnoreCase));
+                if (controller == null)
+                {
+                    _logger.Warn($"Soft trigger {request.param}: no controller with MAC {ruleController.MAC}");
+                    continue;
+                }
+                foreach (var source in ruleController.sourceList)
+                {
+                    var command = CreateSourceCommand(controller.id, source);
+                    if (command != null)
+                    {
+                        _logger.Info($"Soft trigger {request.param}: {command.GetType().Name} to site {controller.siteId}");
+                        _container.Resolve<IWacsControlProvider>().SendCommand(controller.siteId, command);
+                    }
+                }
+            }
+        }
+
+        private static WacsControlCommand CreateSourceCommand(int controllerId, WAVESource source)
+        {
+            var door = new ControllerBoardDoorSet { controllerId = controllerId, boardNumber = source.boardNumber, doorNumber = source.sourceNumber };
+            switch ((ActionTypeConstant)source.commandMode)
+            {
+                case ActionTypeConstant.UnLock:
+                    return new LockUnlockDoorsCommand { doors = new List<ControllerBoardDoorSet> { door }, commandMode = DoorCommandMode.UnLock };
+                case ActionTypeConstant.Lock:
+                    return new LockUnlockDoorsCommand { doors = new List<ControllerBoardDoorSet> { door }, commandMode = DoorCommandMode.Lock };
+                case ActionTypeConstant.AutoLockAfterUnlock:
+                    return new LockUnlockDoorsCommand { doors = new List<ControllerBoardDoorSet> { door }, commandMode = DoorCommandMode.AutoLockAfterUnlock };
+                case ActionTypeConstant.ClearForcedDoorAlarm:
+                    return new ClearForcedDoorAlarmCommand { controllerBoardDoorSet = door };
+                case ActionTypeConstant.On:
+                case ActionTypeConstant.Off:
+                    return new SetRelayOnOrOffCommand
+                    {
+                        controllerId = controllerId,
+                        boardNumber = source.boardNumber,
+                        outputNumber = source.sourceNumber,
+                        relayOnOrOff = (ActionTypeConstant)source.commandMode == ActionTypeConstant.On
+                    };
+            }
+            return null;
         }
 
         private void StopListener()
