@@ -53,9 +53,25 @@ def update_status(request):
     return True
 
 
-def controllers(request):
+def listing(key):
+    def route(request):
+        authorized(request)
+        return DATA[key]
+    return route
+
+
+def visitor(request, psn_id):
     authorized(request)
-    return DATA["controllers"]
+    return DATA["visitors"].get(psn_id)
+
+
+def synced_codes(request):
+    authorized(request)
+    codes = {}
+    for rule in DATA["genericEventRules"]:
+        if rule["serverWaveId"] == request.query.get("serverWAVEId"):
+            codes[rule["eventCode"]] = {"eventCode": rule["eventCode"], "name": rule["eventName"]}
+    return list(codes.values())
 
 
 def rule_by_param(request, param):
@@ -69,7 +85,20 @@ def rule_by_param(request, param):
 ROUTES = [
     ("POST", r"auth/login", login),
     ("PUT", r"wave/configuration/updateStatus", update_status),
-    ("GET", r"system/controllers", controllers),
+    ("GET", r"system/controllers", listing("controllers")),
+    ("GET", r"system/boards", listing("boards")),
+    ("GET", r"system/doors", listing("doors")),
+    ("GET", r"system/lifts", listing("lifts")),
+    ("GET", r"system/inputs", listing("inputs")),
+    ("GET", r"system/outputs", listing("outputs")),
+    ("GET", r"system/buildings", listing("buildings")),
+    ("GET", r"system/buildingfloors", listing("buildingFloors")),
+    ("GET", r"system/eventcodes", listing("eventCodes")),
+    ("GET", r"operations/cards", listing("cards")),
+    ("GET", r"operations/cardholders", listing("cardHolders")),
+    ("GET", r"operations/companies", listing("companies")),
+    ("GET", r"apps/vm/visitors/(\d+)/visits", visitor),
+    ("GET", r"wave/genericevent/event/synced", synced_codes),
     ("GET", r"wave/softtrigger/getRuleByParam/([^/]+)", rule_by_param),
 ]
 

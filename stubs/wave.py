@@ -54,11 +54,25 @@ def devices(request):
     return [d for d in DATA["devices"] if wanted is None or d["deviceType"] == wanted]
 
 
+def create_event(request):
+    authorized(request)
+    body = request.body or {}
+    DATA.setdefault("events", []).append({k: body.get(k) for k in ("source", "caption", "description", "timestamp")})
+    return {"error": "0", "errorString": ""}
+
+
+def recorded_events(request):
+    """Not a WAVE route: shows the generic events that createEvent recorded."""
+    return DATA.get("events", [])
+
+
 ROUTES = [
     ("POST", r"rest/v2/login/sessions", create_session),
     ("GET", r"rest/v2/login/sessions/([^/]+)", get_session),
     ("GET", r"rest/v2/servers/this", this_server),
     ("GET", r"rest/v2/devices", devices),
+    ("POST", r"api/createEvent", create_event),
+    ("GET", r"standin/events", recorded_events),
 ]
 
 if __name__ == "__main__":

@@ -14,5 +14,9 @@ namespace Elmebex.Wacs.Api
         List<Model.EventRule.WAVESourceControllerWacs> GetEventRuleByParam(string paramKey);
 
         bool UpdateWAVETSConnectionStatus(bool status);
+
+        Model.Visitor GetVisitorByPsnId(int psnId);
+
+        List<Model.GenericEventCode> GetGenericEventCodeSynced(string id);
     }
 }

@@ -3,6 +3,7 @@ using System.Threading;
 using Elmebex.Wacs.Api;
 using Elmebex.Wacs.Common.Logger;
 using Elmebex.Wacs.Common.Rabbitry.Topology;
+using Elmebex.Wacs.Wave.TransactionServer.Util;
 using Mono.Unix;
 using Mono.Unix.Native;
 using Unity;
@@ -50,6 +51,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
                 container.RegisterInstance<IWacsDataProvider>(wacsClient);
                 container.RegisterInstance<IConnection>(connection);
                 container.RegisterInstance<IWacsControlProvider>(controlProvider);
+                container.RegisterInstance<IWacsCacheManager>(new WacsCacheManager(wacsClient));
 
                 using (var executor = new WaveTSControlCommandExecutor(container, settings))
                 using (var receiver = new WaveTSCommandReceiver(connection, executor, logger))

@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Text;
 using Elmebex.Wacs.Api;
 using Elmebex.Wacs.Api.Model;
 using Elmebex.Wacs.Api.Model.EventRule.WaveTransfer;
+using Elmebex.Wacs.Api.Model.Events;
 using Elmebex.Wacs.Common.Logger;
+using Elmebex.Wacs.Common.Rabbitry.Topology;
+using Elmebex.Wacs.Common.Utilities.Serializers;
 using Elmebex.Wacs.Wave.Api;
 using Elmebex.Wacs.Wave.Api.Model;
 using Elmebex.Wacs.Wave.TransactionServer.ConfigurationManager.Model;
+using Elmebex.Wacs.Wave.TransactionServer.Util;
 using Newtonsoft.Json;
 using Unity;
 
@@ -19,6 +24,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer
     /// </summary>
     class WaveTSControlCommandExecutor : IWaveTSControlCommandExecutor, IDisposable
     {
+        /// <summary>
+        /// The topic exchange on which WACS events, as WacsEvent JSON, reach the TS under the
+        /// routing keys of EventCodeRoutingKeyMap.
+        /// </summary>
+        public const string WacsEventExchangeName = "wacs_event_exchange";
+        private const string WacsEventQueueName = "WaveTSCommand.WacsEvents";
+
         private readonly IUnityContainer _container;
         private readonly WAVETransactionServerSettings _settings;
         private readonly ILogger _logger;
@@ -28,6 +40,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
         private IWaveConnection _wave;
         private bool _waveIsConnected;
         private WaveTSHttpListener _listener;
+        private WacsEventProcessor _eventProcessor;
 
         public WaveTSControlCommandExecutor(IUnityContainer container, WAVETransactionServerSettings settings)
         {
@@ -108,11 +121,68 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             _wave = new WaveRestClient(_configuration.WaveAddress, _configuration.WavePort, _configuration.WaveUser, _configuration.WavePassword, _logger);
             _waveIsConnected = _wave.Connect();
             _logger.Info($"WAVE {_configuration.WaveAddress}:{_configuration.WavePort} connected: {_waveIsConnected}");
+            if (_waveIsConnected)
+            {
+                SubscribeWacsEvents();
+            }
 
             StopListener();
             _listener = new WaveTSHttpListener(_container, _settings.WaveTSPort, _configuration.TSUser, new NetworkCredential(string.Empty, _configuration.TSPassword ?? string.Empty).SecurePassword);
             _listener.RequestReceived += OnSoftTrigger;
             _listener.Start();
+        }
+
+        /// <summary>
+        /// (Re)binds the TS's event queue to the codes that the gateway lists as synced for this
+        /// WAVE server; their names are the processor's event name map.
+        /// </summary>
+        private void SubscribeWacsEvents()
+        {
+            var server = _wave.Execute<WaveServer>(WaveRestAPIConstant.Resource.GetServers, null, WaveRestAPIConstant.Method.GET);
+            var codes = server?.id == null ? null : _wacsDataProvider.GetGenericEventCodeSynced(server.id);
+            if (codes == null)
+            {
+                _logger.Warn("No synced event codes for this WAVE server");
+                return;
+            }
+
+            var eventNameMap = new Dictionary<WacsEventCode, string>();
+            var routingKeys = new List<string>();
+            foreach (var code in codes)
+            {
+                eventNameMap[code.eventCode] = code.name;
+                try
+                {
+                    routingKeys.Add(EventCodeRoutingKeyMap.GetRoutingKeyForGivenEvent(code.eventCode));
+                }
+                catch (KeyNotFoundException)
+                {
+                    _logger.Warn("No routing key for event code " + code.eventCode);
+                }
+            }
+            _eventProcessor = new WacsEventProcessor(_container, eventNameMap);
+
+            var exchange = _container.Resolve<IConnection>().ExchangeFactory.CreateExchange(WacsEventExchangeName, ExchangeType.Topic, true, false);
+            exchange.QueueFactory.DeleteQueue(WacsEventQueueName);
+            var queue = exchange.QueueFactory.CreateQueue(WacsEventQueueName, false, false, false, routingKeys);
+            queue.OnMessageReceived += OnWacsEvent;
+            _logger.Info($"Receiving {routingKeys.Count} WACS event codes for WAVE server {server.id}");
+        }
+
+        private void OnWacsEvent(byte[] message, MessageProperties properties)
+        {
+            try
+            {
+                var data = _eventProcessor.GetData(JsonSerializerUtility.Deserialize<WacsEvent>(Encoding.UTF8.GetString(message)));
+                if (data != null)
+                {
+                    _wave.Execute<CreateEventResponse>(WaveRestAPIConstant.Resource.CreateEventResouce, data, WaveRestAPIConstant.Method.POST);
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger.Error("WACS event not sent to WAVE: " + ex.Message);
+            }
         }
 
         /// <summary>

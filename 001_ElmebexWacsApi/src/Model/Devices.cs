@@ -133,6 +133,49 @@ namespace Elmebex.Wacs.Api.Model
         public string company { get; set; }
     }
 
+    public class Company : WacsBase
+    {
+        public int id { get; set; }
+        public string name { get; set; }
+
+        public override string Uri => OPERATIONS_URI + "companies/";
+        public override string Key => id.ToString();
+    }
+
+    public class Building : WacsBase
+    {
+        public int id { get; set; }
+        public string name { get; set; }
+
+        public override string Uri => SYSTEM_URI + "buildings/";
+        public override string Key => id.ToString();
+    }
+
+    /// <summary>
+    /// A floor of a building; devices name it by its id (bldflrId).
+    /// </summary>
+    public class BuildingFloor : WacsBase
+    {
+        public int id { get; set; }
+        public int bldId { get; set; }
+        public string name { get; set; }
+
+        public override string Uri => SYSTEM_URI + "buildingfloors/";
+        public override string Key => id.ToString();
+    }
+
+    /// <summary>
+    /// The display name of an event code.
+    /// </summary>
+    public class EventCodeName : WacsBase
+    {
+        public Events.WacsEventCode eventCode { get; set; }
+        public string name { get; set; }
+
+        public override string Uri => SYSTEM_URI + "eventcodes/";
+        public override string Key => ((uint)eventCode).ToString();
+    }
+
     public class UserAccount : WacsBase
     {
         public int id { get; set; }

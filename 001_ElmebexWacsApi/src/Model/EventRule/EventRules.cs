@@ -23,5 +23,7 @@ namespace Elmebex.Wacs.Api.Model
     /// </summary>
     public class GenericEventCode
     {
+        public Events.WacsEventCode eventCode { get; set; }
+        public string name { get; set; }
     }
 }
