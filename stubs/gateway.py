@@ -78,8 +78,55 @@ def rule_by_param(request, param):
     authorized(request)
     for rule in DATA["softTriggers"]:
         if rule["param"] == param:
-            return rule["controllers"]
+            return rule.get("controllers", [])
     return []
+
+
+def create_soft_trigger(request):
+    authorized(request)
+    rule = dict(request.body, id=max([r["id"] for r in DATA["softTriggers"]] + [0]) + 1)
+    DATA["softTriggers"].append(rule)
+    return rule
+
+
+def update_soft_trigger(request, rule_id):
+    authorized(request)
+    for i, rule in enumerate(DATA["softTriggers"]):
+        if rule["id"] == int(rule_id):
+            DATA["softTriggers"][i] = dict(rule, **request.body)
+            return DATA["softTriggers"][i]
+    raise Reply(404, {"message": "no soft trigger " + rule_id})
+
+
+def delete_soft_triggers(request):
+    authorized(request)
+    DATA["softTriggers"] = [r for r in DATA["softTriggers"] if r["id"] not in request.body]
+    return True
+
+
+def map_soft_triggers(request):
+    """Keeps the WAVE id of each rule that was saved in WAVE, and drops it for a removed one."""
+    authorized(request)
+    for result in request.body:
+        for rule in DATA["softTriggers"]:
+            if result.get("isSuccess") and rule["id"] == result.get("wacsId"):
+                rule["waveId"] = None if result.get("operation") == "Delete" else result.get("waveId")
+    return True
+
+
+def map_generic_events(request):
+    authorized(request)
+    for given in request.body:
+        for rule in DATA["genericEventRules"]:
+            if rule["id"] == given.get("id"):
+                rule["waveId"] = given.get("waveId")
+    return True
+
+
+def delete_generic_events(request):
+    authorized(request)
+    DATA["genericEventRules"] = [r for r in DATA["genericEventRules"] if r.get("waveId") not in request.body]
+    return True
 
 
 ROUTES = [
@@ -99,6 +146,14 @@ ROUTES = [
     ("GET", r"operations/companies", listing("companies")),
     ("GET", r"apps/vm/visitors/(\d+)/visits", visitor),
     ("GET", r"wave/genericevent/event/synced", synced_codes),
+    ("GET", r"wave/softtrigger/all", listing("softTriggers")),
+    ("POST", r"wave/softtrigger", create_soft_trigger),
+    ("PUT", r"wave/softtrigger/(\d+)", update_soft_trigger),
+    ("DELETE", r"wave/softtrigger", delete_soft_triggers),
+    ("PUT", r"wave/softtrigger/updateAll", map_soft_triggers),
+    ("GET", r"wave/genericevent/simple", listing("genericEventRules")),
+    ("PUT", r"wave/genericevent/mutiplewaruleid", map_generic_events),
+    ("DELETE", r"wave/genericevent/deleterulesbywaveruleids", delete_generic_events),
     ("GET", r"wave/softtrigger/getRuleByParam/([^/]+)", rule_by_param),
 ]
 

@@ -54,6 +54,36 @@ def devices(request):
     return [d for d in DATA["devices"] if wanted is None or d["deviceType"] == wanted]
 
 
+def event_rules(request):
+    authorized(request)
+    return DATA.setdefault("eventRules", [])
+
+
+def save_event_rule(request):
+    """Replaces the rule with the given id, or adds the rule under a new id."""
+    authorized(request)
+    rule = dict(request.body)
+    rules = DATA.setdefault("eventRules", [])
+    if rule.get("id"):
+        if not any(r["id"] == rule["id"] for r in rules):
+            raise Reply(404, {"error": "4", "errorString": "no rule " + rule["id"]})
+        rules[:] = [rule if r["id"] == rule["id"] else r for r in rules]
+    else:
+        rule["id"] = "{%s}" % uuid.uuid4()
+        rules.append(rule)
+    return {"id": rule["id"], "error": "0", "errorString": ""}
+
+
+def remove_event_rule(request):
+    authorized(request)
+    rules = DATA.setdefault("eventRules", [])
+    rule_id = (request.body or {}).get("id")
+    if not any(r["id"] == rule_id for r in rules):
+        raise Reply(404, {"error": "4", "errorId": "4", "errorString": "no rule %s" % rule_id})
+    rules[:] = [r for r in rules if r["id"] != rule_id]
+    return {"error": "0", "errorString": ""}
+
+
 def create_event(request):
     authorized(request)
     body = request.body or {}
@@ -72,6 +102,9 @@ ROUTES = [
     ("GET", r"rest/v2/servers/this", this_server),
     ("GET", r"rest/v2/devices", devices),
     ("POST", r"api/createEvent", create_event),
+    ("GET", r"ec2/getEventRules", event_rules),
+    ("POST", r"ec2/saveEventRule", save_event_rule),
+    ("POST", r"ec2/removeEventRule", remove_event_rule),
     ("GET", r"standin/events", recorded_events),
 ]
 

@@ -18,5 +18,15 @@ namespace Elmebex.Wacs.Api
         Model.Visitor GetVisitorByPsnId(int psnId);
 
         List<Model.GenericEventCode> GetGenericEventCodeSynced(string id);
+
+        List<Model.SoftTriggerEventRule> GetAllSoftTriggerDetail();
+
+        bool UpdateMapperEventRules(object jsonContent);
+
+        List<Model.GenericEventRule> GetGenericEventSelect();
+
+        bool UpdateWaveId(List<Model.GenericEventRule> genEventRules);
+
+        bool DeleteForceByWaveIds(List<string> ids);
     }
 }

@@ -65,6 +65,10 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             {
                 response = Restart();
             }
+            else if (command is SynchronizeTSCommand synchronize)
+            {
+                response = Synchronize(synchronize.SyncType);
+            }
             else
             {
                 _logger.Warn("Not a TS command: " + command?.GetType().Name);
@@ -110,6 +114,35 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             }
             var response = new RestarttWaveTSCommandResponse { WaveStatus = _waveIsConnected, TSStatus = ListenerIsRunning };
             response.Success = response.WaveStatus && response.TSStatus;
+            response.Result = response.Success ? WacsCommandResult.Success : WacsCommandResult.Failed;
+            return response;
+        }
+
+        /// <summary>
+        /// Brings the gateway's rules of the given kinds to WAVE; nothing changes while WAVE is not
+        /// connected.
+        /// </summary>
+        private SynchronizeTSCommandResponse Synchronize(SynchWaveDataType syncType)
+        {
+            var response = new SynchronizeTSCommandResponse { IsWaveConnected = _waveIsConnected, SyncResults = new List<SynchronizeWaveCommandResult>() };
+            var waveRules = _waveIsConnected ? _wave.Execute<List<WaveEventRule>>(WaveRestAPIConstant.Resource.GetEventRule, null, WaveRestAPIConstant.Method.GET) : null;
+            var server = waveRules == null ? null : _wave.Execute<WaveServer>(WaveRestAPIConstant.Resource.GetServers, null, WaveRestAPIConstant.Method.GET);
+            if (server?.id != null)
+            {
+                var listenerUrl = $"https://{Uri.EscapeDataString(_configuration.TSUser ?? string.Empty)}:{Uri.EscapeDataString(_configuration.TSPassword ?? string.Empty)}@{_settings.WaveTSAddress}:{_settings.WaveTSPort}/";
+                var synchronizer = new WaveRuleSynchronizer(_wave, _wacsDataProvider, listenerUrl);
+                if (syncType != SynchWaveDataType.GenericEvent)
+                {
+                    synchronizer.SynchronizeSoftTriggers(waveRules);
+                }
+                if (syncType != SynchWaveDataType.SoftTrigger)
+                {
+                    synchronizer.SynchronizeGenericEvents(waveRules, server.id);
+                    SubscribeWacsEvents();
+                }
+                response.SyncResults = synchronizer.Results;
+                response.Success = synchronizer.Results.TrueForAll(r => r.IsSuccess);
+            }
             response.Result = response.Success ? WacsCommandResult.Success : WacsCommandResult.Failed;
             return response;
         }
