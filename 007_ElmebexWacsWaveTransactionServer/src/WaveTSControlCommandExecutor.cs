@@ -41,6 +41,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
         private bool _waveIsConnected;
         private WaveTSHttpListener _listener;
         private WacsEventProcessor _eventProcessor;
+        private IExchange _wacsEventExchange;
 
         public WaveTSControlCommandExecutor(IUnityContainer container, WAVETransactionServerSettings settings)
         {
@@ -195,9 +196,12 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             }
             _eventProcessor = new WacsEventProcessor(_container, eventNameMap);
 
-            var exchange = _container.Resolve<IConnection>().ExchangeFactory.CreateExchange(WacsEventExchangeName, ExchangeType.Topic, true, false);
-            exchange.QueueFactory.DeleteQueue(WacsEventQueueName);
-            var queue = exchange.QueueFactory.CreateQueue(WacsEventQueueName, false, false, false, routingKeys);
+            if (_wacsEventExchange == null)
+            {
+                _wacsEventExchange = _container.Resolve<IConnection>().ExchangeFactory.CreateExchange(WacsEventExchangeName, ExchangeType.Topic, true, false);
+            }
+            _wacsEventExchange.QueueFactory.DeleteQueue(WacsEventQueueName);
+            var queue = _wacsEventExchange.QueueFactory.CreateQueue(WacsEventQueueName, false, false, false, routingKeys);
             queue.OnMessageReceived += OnWacsEvent;
             _logger.Info($"Receiving {routingKeys.Count} WACS event codes for WAVE server {server.id}");
         }
