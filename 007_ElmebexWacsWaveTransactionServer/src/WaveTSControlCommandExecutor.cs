@@ -98,7 +98,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             var response = new GetWaveCamerasTSCommandResponse();
             if (_waveIsConnected)
             {
-                response.Server = _wave.Execute<WaveServer>(WaveRestAPIConstant.Resource.GetServers, null, WaveRestAPIConstant.Method.GET);
+                response.Server = ThisWaveServer();
                 response.Cameras = _wave.Execute<List<WaveDevice>>(WaveRestAPIConstant.Resource.GetCameras, null, WaveRestAPIConstant.Method.GET);
                 response.Success = response.Server?.id != null && response.Cameras != null;
             }
@@ -127,7 +127,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
         {
             var response = new SynchronizeTSCommandResponse { IsWaveConnected = _waveIsConnected, SyncResults = new List<SynchronizeWaveCommandResult>() };
             var waveRules = _waveIsConnected ? _wave.Execute<List<WaveEventRule>>(WaveRestAPIConstant.Resource.GetEventRule, null, WaveRestAPIConstant.Method.GET) : null;
-            var server = waveRules == null ? null : _wave.Execute<WaveServer>(WaveRestAPIConstant.Resource.GetServers, null, WaveRestAPIConstant.Method.GET);
+            var server = waveRules == null ? null : ThisWaveServer();
             if (server?.id != null)
             {
                 var listenerUrl = $"https://{Uri.EscapeDataString(_configuration.TSUser ?? string.Empty)}:{Uri.EscapeDataString(_configuration.TSPassword ?? string.Empty)}@{_settings.WaveTSAddress}:{_settings.WaveTSPort}/";
@@ -139,7 +139,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
                 if (syncType != SynchWaveDataType.SoftTrigger)
                 {
                     synchronizer.SynchronizeGenericEvents(waveRules, server.id);
-                    SubscribeWacsEvents();
+                    SubscribeWacsEvents(server.id);
                 }
                 response.SyncResults = synchronizer.Results;
                 response.Success = synchronizer.Results.TrueForAll(r => r.IsSuccess);
@@ -147,6 +147,8 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             response.Result = response.Success ? WacsCommandResult.Success : WacsCommandResult.Failed;
             return response;
         }
+
+        private WaveServer ThisWaveServer() => _wave.Execute<WaveServer>(WaveRestAPIConstant.Resource.GetServers, null, WaveRestAPIConstant.Method.GET);
 
         private bool ListenerIsRunning => _listener != null && _listener.IsRunning;
 
@@ -157,7 +159,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             _logger.Info($"WAVE {_configuration.WaveAddress}:{_configuration.WavePort} connected: {_waveIsConnected}");
             if (_waveIsConnected)
             {
-                SubscribeWacsEvents();
+                SubscribeWacsEvents(ThisWaveServer()?.id);
             }
 
             StopListener();
@@ -170,10 +172,9 @@ namespace Elmebex.Wacs.Wave.TransactionServer
         /// (Re)binds the TS's event queue to the codes that the gateway lists as synced for this
         /// WAVE server; their names are the processor's event name map.
         /// </summary>
-        private void SubscribeWacsEvents()
+        private void SubscribeWacsEvents(string serverId)
         {
-            var server = _wave.Execute<WaveServer>(WaveRestAPIConstant.Resource.GetServers, null, WaveRestAPIConstant.Method.GET);
-            var codes = server?.id == null ? null : _wacsDataProvider.GetGenericEventCodeSynced(server.id);
+            var codes = serverId == null ? null : _wacsDataProvider.GetGenericEventCodeSynced(serverId);
             if (codes == null)
             {
                 _logger.Warn("No synced event codes for this WAVE server");
@@ -203,7 +204,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             _wacsEventExchange.QueueFactory.DeleteQueue(WacsEventQueueName);
             var queue = _wacsEventExchange.QueueFactory.CreateQueue(WacsEventQueueName, false, false, false, routingKeys);
             queue.OnMessageReceived += OnWacsEvent;
-            _logger.Info($"Receiving {routingKeys.Count} WACS event codes for WAVE server {server.id}");
+            _logger.Info($"Receiving {routingKeys.Count} WACS event codes for WAVE server {serverId}");
         }
 
         private void OnWacsEvent(byte[] message, MessageProperties properties)
