@@ -184,7 +184,8 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
         {
             var response = _wave.Execute<WaveTSSynchronizeWaveResponse>(WaveRestAPIConstant.Resource.RemoveEventRule, new EventRuleResponse { id = rule.id }, WaveRestAPIConstant.Method.POST);
             var removed = response != null && string.IsNullOrEmpty(response.errorId) && (response.error == null || response.error == "0");
-            return Record(rule.comment, type, Condition(rule)?.caption ?? Condition(rule)?.resourceName, EventRuleOperation.Delete, removed, true);
+            var condition = Condition(rule);
+            return Record(rule.comment, type, condition?.caption ?? condition?.resourceName, EventRuleOperation.Delete, removed, true);
         }
 
         private SynchronizeWaveCommandResult Record(string name, string type, string subType, EventRuleOperation operation, bool success, bool existed)
