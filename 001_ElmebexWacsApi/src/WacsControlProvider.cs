@@ -61,12 +61,9 @@ namespace Elmebex.Wacs.Api
                 wacsCommandResponse.CorrelationId = Guid.Parse(messageProperties.CorrelationId);
             }
             
-            // Read once and called; a listener removed on another thread between the test and the
-            // call could still be run.
-            if (ResponseReceived != null)
-            {
-                ResponseReceived(wacsCommandResponse);
-            }
+            // Read once and called, so a listener removed on another thread meanwhile leaves no null
+            // to call.
+            ResponseReceived?.Invoke(wacsCommandResponse);
         }
 
         /// <summary>

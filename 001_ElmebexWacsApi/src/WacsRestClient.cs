@@ -517,7 +517,10 @@ namespace Elmebex.Wacs.Api
                     throw new WacsException(((int)resp.StatusCode).ToString(), resp.StatusCode.ToString());
                 }
             };
-            _client.DownloadData(request).SaveAs(path);
+            // DownloadData runs no deserialization hook, so the status check is run here.
+            var response = _client.Execute(request);
+            request.OnBeforeDeserialization(response);
+            response.RawBytes.SaveAs(path);
             return;
         }
 
@@ -609,7 +612,7 @@ namespace Elmebex.Wacs.Api
 
             ExecuteAsync(request, response =>
             {
-                callback(response.StatusCode == HttpStatusCode.NoContent ? DeleteStatus.Success : DeleteStatus.Failed);
+                callback(response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.NoContent ? DeleteStatus.Success : DeleteStatus.Failed);
             });
         }
 

@@ -142,6 +142,25 @@ namespace Elmebex.Wacs.Tests
 
             wacsEvent.eventCode = WacsEventCode.NONE;
             Assert.Equal(0, wacsEvent.systemTypeCode + wacsEvent.typeCode + wacsEvent.subTypeCode + wacsEvent.extendedTypeCode);
+
+            // A code with no name in the enum splits all the same.
+            wacsEvent = Newtonsoft.Json.JsonConvert.DeserializeObject<WacsEvent>("{\"eventCode\":16909060}");
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, new[] { wacsEvent.systemTypeCode, wacsEvent.typeCode, wacsEvent.subTypeCode, wacsEvent.extendedTypeCode });
+        }
+    }
+
+    public class WacsRestClientTests
+    {
+        [Fact]
+        public void AFailedDownloadThrowsAndWritesNoFile()
+        {
+            var gateway = new WacsRestClient("127.0.0.1", 8080);
+            var path = System.IO.Path.GetTempFileName();
+            System.IO.File.Delete(path);
+
+            var error = Assert.Throws<WacsException>(() => gateway.DownloadFile(new RestSharp.RestRequest("no/such/file"), path));
+            Assert.Equal("404", error.Code);
+            Assert.False(System.IO.File.Exists(path));
         }
     }
 

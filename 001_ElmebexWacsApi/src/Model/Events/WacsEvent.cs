@@ -73,7 +73,7 @@ namespace Elmebex.Wacs.Api.Model.Events
 
                 // A code of zero yields four zero bytes. BitConverter follows machine byte order,
                 // so the indices below assume little-endian.
-                byte[] val = (((uint)value != 0x0) ? BitConverter.GetBytes((uint)Enum.Parse(value.GetType(), Enum.GetName(value.GetType(), value))) : new byte[4]);
+                byte[] val = (((uint)value != 0x0) ? BitConverter.GetBytes((uint)value) : new byte[4]);
                 systemTypeCode = val[3];
                 typeCode = val[2];
                 subTypeCode = val[1];
