@@ -110,11 +110,17 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
          set
          {
             this.isSelected = value;
-            // Only in toggle mode does the selection change the frames; otherwise just the flag is
-            // stored. While selected, the pressed frame takes the place of the normal frame, so
-            // MouseLeave and EnabledChanged keep the pressed look.
-            if (this.isStatusButton)
+            // Only in toggle mode, and once a strip is set, does the selection change the frames;
+            // otherwise just the flag is stored. While selected, the pressed frame takes the place
+            // of the normal frame, so MouseLeave and EnabledChanged keep the pressed look.
+            if (this.isStatusButton && this.buttonImage != null)
             {
+               // A normal frame of its own is replaced below, so it is let go here.
+               if (this.normalImage != this.pressedImage)
+               {
+                  this.normalImage.Dispose();
+               }
+
                if (value)
                {
                   this.normalImage = this.pressedImage;
@@ -186,6 +192,11 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
       }
 
 		public void SetImage(Image image) {
+			// The frames of an earlier strip are replaced below, so they are let go here.
+			this.normalImage?.Dispose();
+			this.hotTrackedImage?.Dispose();
+			this.pressedImage?.Dispose();
+			this.disabledImage?.Dispose();
 			if (image != null) {
 				// The strip holds four equal frames side by side. Example: a 200x40 strip gives
 				// 50x40 frames at x = 0, 50, 100 and 150. Integer division drops any remainder, so

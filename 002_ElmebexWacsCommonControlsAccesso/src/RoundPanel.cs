@@ -149,11 +149,11 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
 
             // Top-left
             if (_isFillLeftTop) {
+                graphicsPath.AddLine(x, y + _cornerRadius, x, y);
                 graphicsPath.AddLine(x, y, x + _cornerRadius, y);
-                graphicsPath.AddLine(x, y, x, y + _cornerRadius);
             }
             else {
-                graphicsPath.AddArc(x, y, _cornerRadius, _cornerRadius, 180, 90);
+                graphicsPath.AddArc(x, y, 2 * _cornerRadius, 2 * _cornerRadius, 180, 90);
             }
 
             // Top-right
@@ -162,7 +162,7 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
                 graphicsPath.AddLine(right, y, right, y + _cornerRadius);
             }
             else {
-                graphicsPath.AddArc(right - _cornerRadius, y, _cornerRadius, _cornerRadius, 270, 90);
+                graphicsPath.AddArc(right - 2 * _cornerRadius, y, 2 * _cornerRadius, 2 * _cornerRadius, 270, 90);
             }
 
             // Bottom-right
@@ -171,7 +171,7 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
                 graphicsPath.AddLine(right, bottom, right - _cornerRadius, bottom);
             }
             else {
-                graphicsPath.AddArc(right - _cornerRadius, bottom - _cornerRadius, _cornerRadius, _cornerRadius, 0, 90);
+                graphicsPath.AddArc(right - 2 * _cornerRadius, bottom - 2 * _cornerRadius, 2 * _cornerRadius, 2 * _cornerRadius, 0, 90);
             }
 
             // Bottom-left
@@ -180,7 +180,7 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
                 graphicsPath.AddLine(x, bottom, x, bottom - _cornerRadius);
             }
             else {
-                graphicsPath.AddArc(x, bottom - _cornerRadius, _cornerRadius, _cornerRadius, 90, 90);
+                graphicsPath.AddArc(x, bottom - 2 * _cornerRadius, 2 * _cornerRadius, 2 * _cornerRadius, 90, 90);
             }
 
             // Closing the figure draws the left edge from the last corner back to the first.

@@ -91,6 +91,15 @@ namespace Elmebex.Wacs.Tests
                 button.IsStatusButton = true;
                 button.IsSelected = true;
                 Assert.Same(button.PressedImage, picture.BackgroundImage);
+                button.IsSelected = false;
+                Assert.Equal(Color.Red.ToArgb(), ((Bitmap)picture.BackgroundImage).GetPixel(25, 20).ToArgb());
+            }
+
+            // A status button with no strip yet takes the selection without frames.
+            using (var button = new ImageButton { IsStatusButton = true })
+            {
+                button.IsSelected = false;
+                Assert.Null(button.Self.BackgroundImage);
             }
         }
     }
@@ -108,6 +117,18 @@ namespace Elmebex.Wacs.Tests
                 Assert.Equal(0, panel.CornerRadius);
                 panel.CornerRadius = 7;
                 Assert.Equal(7, panel.CornerRadius);
+            }
+        }
+
+        [Fact]
+        public void AFilledTopLeftCornerKeepsTheTopEdgeFilled()
+        {
+            using (var panel = new RoundPanel { Width = 100, Height = 60, BackColor = Color.Blue, BackColorCustom = Color.Red, IsFillLeftTop = true })
+            using (var bitmap = new Bitmap(100, 60))
+            {
+                panel.DrawToBitmap(bitmap, new Rectangle(0, 0, 100, 60));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(3, 3).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(50, 3).ToArgb());
             }
         }
     }
