@@ -550,6 +550,7 @@ namespace Elmebex.Wacs.Common.Util.Data
                 catch (Exception)
                 {
                 }
+                key.Close();
             }
 
             return xmlDoc;
@@ -579,6 +580,7 @@ namespace Elmebex.Wacs.Common.Util.Data
             catch (Exception)
             {
             }
+            key?.Close();
         }
 
         /// <summary>
@@ -795,11 +797,11 @@ namespace Elmebex.Wacs.Common.Util.Data
             else
             {
                 // When no element has this tag yet, a new parent is created and attached to the
-                // document's first child node.
+                // document's root element.
                 parentNode = xmlDoc.CreateElement(parentElementName);
-                if (xmlDoc.ChildNodes?.Count > 0 && xmlDoc.ChildNodes[0] != null)
+                if (xmlDoc.DocumentElement != null)
                 {
-                    xmlDoc.ChildNodes[0].AppendChild(parentNode);
+                    xmlDoc.DocumentElement.AppendChild(parentNode);
                 }
             }
 
@@ -961,9 +963,11 @@ namespace Elmebex.Wacs.Common.Util.Data
             var foundNodes = xmlDoc.GetElementsByTagName(parentElementName);
             if (foundNodes != null && foundNodes.Count > 0 && foundNodes[0] != null)
             {
-                // RemoveAll also strips the parent's own attributes, not only its children. The
-                // overload below keeps the attributes.
-                foundNodes[0].RemoveAll();
+                // Only the children go; the parent's own attributes stay, as in the overload below.
+                while (foundNodes[0].ChildNodes.Count != 0)
+                {
+                    foundNodes[0].RemoveChild(foundNodes[0].ChildNodes[0]);
+                }
                 SetXmlFileToRegistry(path, xmlDoc);
             }
         }

@@ -117,6 +117,10 @@ namespace Elmebex.Wacs.Tests
             manager.RemoveElement("config.xml", "dvr", "id", "7");
             Assert.Empty(manager.GetChildElementList("config.xml", "dvrs"));
             Assert.Null(manager.GetElement("config.xml", "dvr", "id", "7"));
+
+            // A list for a parent that the stored document lacks makes the parent under its root.
+            manager.SetElement("config.xml", "cameras", new XmlFileManager.StarXmlElementList { new XmlFileManager.StarXmlElement("camera", attributes) });
+            Assert.Equal("front", Assert.Single(manager.GetChildElementList("config.xml", "cameras")).AttributeList["name"]);
         }
 
         [Fact]
