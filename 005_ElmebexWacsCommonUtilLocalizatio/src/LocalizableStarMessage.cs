@@ -68,13 +68,14 @@ namespace Elmebex.Wacs.Common.Util.Localization
         #region AddMessagePiece(String key, String value, Boolean needLocalize)
 
         /// <summary>
-        /// A key added twice with needLocalize true is listed twice here, and a later add without
-        /// the flag leaves the earlier listing in place.
+        /// Each add marks the key anew: it is listed once with needLocalize true, and a later add
+        /// without the flag takes the mark off.
         /// </summary>
         public bool AddMessagePiece(String key, String value, Boolean needLocalize)
         {
             // The key is recorded before the base call, so it stays marked even when the base add
             // returns false.
+            _needLocalizePieces.Remove(key);
             if (needLocalize)
             {
                 _needLocalizePieces.Add(key);
@@ -95,8 +96,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
         {
             Boolean returnValue = true;
 
-            // List.Remove drops only the first listing, so a key added twice as translatable stays
-            // marked after one removal.
+            // A key is listed at most once, so one removal takes its mark off.
             if (_needLocalizePieces.Contains(key))
             {
                 returnValue = _needLocalizePieces.Remove(key);

@@ -191,8 +191,8 @@ namespace Elmebex.Wacs.Common.Util.Localization
                 if (_useCache != value)
                 {
                     _useCache = value;
-                    // Single lookups below read and fill the caches regardless of this flag; only
-                    // turning it off clears them.
+                    // While it is off, lookups neither read nor fill the caches, so turning it off
+                    // clears them.
                     if ( !value )
                     {
                         ClearCachedAllLocalizedText();
@@ -268,14 +268,14 @@ namespace Elmebex.Wacs.Common.Util.Localization
 
             if ( languageCode != null )
             {
-                // The cache is keyed by code alone, so a call with a language other than the
-                // default can store text that later default-language calls return.
-                if ( !_cachedLocalizedForm.TryGetValue( languageCode, out localizedForm ) )
+                // The cache is keyed by code alone, so it is read and filled only for the default
+                // language while caching is on.
+                if ( !UsesCacheFor( languageType ) || !_cachedLocalizedForm.TryGetValue( languageCode, out localizedForm ) )
                 {
                     localizedForm = GetNotCachedText( TBLNAME_FORM, 0, languageType, languageCode );
                     // A missing row returns the code itself, and that fallback is cached too, so
                     // the database is not queried again for the same code.
-                    _cachedLocalizedForm[languageCode] = localizedForm;
+                    if ( UsesCacheFor( languageType ) ) _cachedLocalizedForm[languageCode] = localizedForm;
                 }
             }
 
@@ -422,7 +422,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
             {
                 // Tooltips use their own cache, separate from form captions, so a caption cached
                 // under the same code is not reused here.
-                if ( !_cachedLocalizedTooltip.TryGetValue( languageCode , out localizedTooltip ) )
+                if ( !UsesCacheFor( languageType ) || !_cachedLocalizedTooltip.TryGetValue( languageCode , out localizedTooltip ) )
                 {
                     localizedTooltip = GetNotCachedText( TBLNAME_TOOLTIP , 0 , languageType , languageCode ); 
 
@@ -433,7 +433,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
                         // the code itself is cached as the tooltip.
                         localizedTooltip = GetNotCachedText( TBLNAME_FORM , 0 , languageType , languageCode );
                     }
-                    _cachedLocalizedTooltip[languageCode] = localizedTooltip;
+                    if ( UsesCacheFor( languageType ) ) _cachedLocalizedTooltip[languageCode] = localizedTooltip;
                 }
             }
             return localizedTooltip;
@@ -503,12 +503,12 @@ namespace Elmebex.Wacs.Common.Util.Localization
 
             if (languageCode != null)
             {
-                if (!_cachedLocalizedMessage.TryGetValue(languageCode, out wacsMessage))
+                if (!UsesCacheFor(languageType) || !_cachedLocalizedMessage.TryGetValue(languageCode, out wacsMessage))
                 {
                     // Database errors are not caught here and propagate to the caller; a missing
                     // row gives a message of type None whose text is the code.
                     wacsMessage = GetNotCachedTextAndType(TBLNAME_MESSAGE, languageType, languageCode);
-                    _cachedLocalizedMessage[languageCode] = wacsMessage;
+                    if (UsesCacheFor(languageType)) _cachedLocalizedMessage[languageCode] = wacsMessage;
                 }
             }
 
@@ -816,6 +816,12 @@ namespace Elmebex.Wacs.Common.Util.Localization
                 {
                     return new string[0];
                 }
+                // Text of another language, or any text while caching is off, is neither read from
+                // nor kept in the cache.
+                if (!UsesCacheFor(languageType))
+                {
+                    cachedLocalizedText = new Dictionary<string, string>();
+                }
                 List<String> notCachedCode = new List<string>();
                 Dictionary<String, String> localizedTexts = new Dictionary<string, string>();
 
@@ -1031,6 +1037,18 @@ namespace Elmebex.Wacs.Common.Util.Localization
                     reader.Dispose();
                 }
             }
+        }
+
+        #endregion
+
+        #region UsesCacheFor(LanguageType languageType)
+
+        /// <summary>
+        /// The caches hold text of DefaultLanguageType only, and are used only while UseCache is on.
+        /// </summary>
+        private Boolean UsesCacheFor(LanguageType languageType)
+        {
+            return _useCache && languageType.Equals(_defaultLanguageType);
         }
 
         #endregion
