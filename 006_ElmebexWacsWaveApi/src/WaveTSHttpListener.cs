@@ -81,6 +81,12 @@ namespace Elmebex.Wacs.Wave.Api
 
             _listenerContextCollection = new BlockingCollection<HttpListenerContext>();
 
+            // A listener stopped before runs its processors again.
+            lock (_lock)
+            {
+                _processorIsRunning = true;
+            }
+
             _listenerThread = new Thread(ScanRequest);
             _listenerThread.Start();
 
@@ -183,7 +189,16 @@ namespace Elmebex.Wacs.Wave.Api
             string password = string.Empty;
 
 
-            byte[] credbytes = Convert.FromBase64String(param.Replace("Basic ", "").Trim());
+            byte[] credbytes;
+            try
+            {
+                credbytes = Convert.FromBase64String(param.Replace("Basic ", "").Trim());
+            }
+            catch (FormatException)
+            {
+                _logger.Error("Invalid request (Authorization Header is not Base64)");
+                return;
+            }
             string[] credentials = Encoding.UTF8.GetString(credbytes).Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 
             if (credentials != null && credentials.Length > 1)
@@ -235,6 +250,12 @@ namespace Elmebex.Wacs.Wave.Api
 
         public void Stop()
         {
+            // Never started, or stopped already: there is nothing to stop.
+            if (_listener == null)
+            {
+                return;
+            }
+
             _listener.Abort();
 
             lock (_lock)

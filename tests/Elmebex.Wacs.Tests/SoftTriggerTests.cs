@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
 using Elmebex.Wacs.Api;
 using Elmebex.Wacs.Api.Model;
+using Elmebex.Wacs.Common.Logger;
+using Elmebex.Wacs.Wave.Api;
+using Unity;
 using Xunit;
 
 namespace Elmebex.Wacs.Tests
@@ -14,7 +18,7 @@ namespace Elmebex.Wacs.Tests
     /// </summary>
     public class SoftTriggerTests
     {
-        private static void Call(string query, string account = "wave-caller:caller-secret")
+        private static void Call(string query, string account = "wave-caller:caller-secret", string scheme = "Basic ")
         {
             var request = (HttpWebRequest)WebRequest.Create("https://127.0.0.1:8088/" + query);
             request.Method = "POST";
@@ -22,7 +26,7 @@ namespace Elmebex.Wacs.Tests
             request.Timeout = 10000;
             if (account != null)
             {
-                request.Headers["Authorization"] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(account));
+                request.Headers["Authorization"] = scheme + Convert.ToBase64String(Encoding.UTF8.GetBytes(account));
             }
             request.GetResponse().Close();
         }
@@ -61,7 +65,7 @@ namespace Elmebex.Wacs.Tests
         }
 
         [Fact]
-        public void BadRequestsPublishNothing()
+        public void BadRequestsPublishNothingAndTheListenerServesOn()
         {
             using (new TransactionServer())
             using (var sender = new CommandSender())
@@ -74,9 +78,38 @@ namespace Elmebex.Wacs.Tests
                 Call("?param=open-front", null);
                 Call("");
                 Call("?param=unknown");
+                Call("?param=open-front", "x", "Bearer ");
                 System.Threading.Thread.Sleep(1500);
                 Assert.Empty(site3);
+
+                Call("?param=open-front");
+                Broker.WaitFor(() => site3.Count == 1);
+                Assert.Single(site3);
             }
+        }
+
+        [Fact]
+        public void AListenerCanBeStoppedAndStartedAgain()
+        {
+            var gateway = new WacsRestClient("127.0.0.1", 8080);
+            gateway.Login(TransactionServer.LoginId, TransactionServer.Password);
+            var container = new UnityContainer();
+            container.RegisterInstance<ILogger>(new ConsoleLogger());
+            container.RegisterInstance<IWacsDataProvider>(gateway);
+            var listener = new WaveTSHttpListener(container, 8088, "wave-caller", new NetworkCredential(string.Empty, "caller-secret").SecurePassword);
+            var requests = new List<WaveHttpRequest>();
+            listener.RequestReceived += request => { lock (requests) requests.Add(request); };
+
+            listener.Stop();
+            listener.Start();
+            listener.Stop();
+            listener.Start();
+            Assert.True(listener.IsRunning);
+            Call("?param=open-front");
+            Broker.WaitFor(() => requests.Count == 1);
+            Assert.Equal("open-front", Assert.Single(requests).param);
+            listener.Stop();
+            listener.Dispose();
         }
     }
 }

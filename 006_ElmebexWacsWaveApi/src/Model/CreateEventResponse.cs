@@ -8,11 +8,11 @@ namespace Elmebex.Wacs.Wave.Api.Model
         ///<summary>
         /// Error Message
         ///</summary>
-        string errorString { get; set; }
+        public string errorString { get; set; }
 
         ///<summary>
         /// Error ID
         ///</summary>
-        string errorId { get; set; }
+        public string errorId { get; set; }
     }
 }
