@@ -13,6 +13,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
         private readonly IWaveTSControlCommandExecutor _waveTSCommandExecutor;
         private readonly IConnection _mqConnection;
         private IExchange _exchange;
+        private IQueue _queue;
         private GenericQueueProcessorThread<WaveTSControlCommandMessage> _waveTSCommandProcessor;
         private readonly ILogger _logger;
         private bool _started;
@@ -67,6 +68,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
                 _waveTSCommandProcessor.StartThread();
 
                 queue.OnMessageReceived += OnMessageReceived;
+                _queue = queue;
             }
 
             // Set even when no queue was created, so Started alone does not prove messages will
@@ -119,7 +121,8 @@ namespace Elmebex.Wacs.Wave.TransactionServer
         {
             _logger.Debug("Received a command and adding to Queue for processing");
 
-            _waveTSCommandProcessor.AddToQueueForProcessing(new WaveTSControlCommandMessage
+            // Read once: after Dispose a late delivery finds no processor and is dropped.
+            _waveTSCommandProcessor?.AddToQueueForProcessing(new WaveTSControlCommandMessage
             {
                 Message = message,
                 Properties = messageProperties
@@ -141,6 +144,11 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             // the object disposed.
             if (isDisposing)
             {
+                if (null != _queue)
+                {
+                    _queue.OnMessageReceived -= OnMessageReceived;
+                }
+
                 if (null != _waveTSCommandProcessor)
                 {
                     _waveTSCommandProcessor.Dispose();

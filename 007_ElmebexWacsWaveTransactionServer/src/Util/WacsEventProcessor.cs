@@ -191,7 +191,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                         if (vis != null)
                         {
                             // Visitor names get the visitor type tag in brackets before them.
-                            cardName = string.Format("[{0}] " + vis.name, PsnType.VISITOR);
+                            cardName = string.Format("[{0}] {1}", PsnType.VISITOR, vis.name);
 
                             CardHolderPhoto chp = new CardHolderPhoto(cardHolder.id, vis.photo);
                             Elmebex.Wacs.Api.Model.CardHolder ch = new Elmebex.Wacs.Api.Model.CardHolder();                            
@@ -338,7 +338,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                         Elmebex.Wacs.Api.Model.Visitor vis = _wacsClient.GetVisitorByPsnId(cardHolder.id);
                         if (vis != null)
                         {
-                            cardName = string.Format("[{0}] " + vis.name, PsnType.VISITOR);
+                            cardName = string.Format("[{0}] {1}", PsnType.VISITOR, vis.name);
 
                             CardHolderPhoto chp = new CardHolderPhoto(cardHolder.id, vis.photo);
                             Elmebex.Wacs.Api.Model.CardHolder ch = new Elmebex.Wacs.Api.Model.CardHolder();
@@ -738,6 +738,10 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
 
                     return null;
                 }
+
+                // Both leaves of a double door share the source key of leaf 0, as in card events.
+                if (door.Type == DoorType.Double)
+                    hardwareIndex = 0;
 
                 string locationName = _wacsClient.GetLocationName(door.bldflrId);
 

@@ -39,7 +39,8 @@ namespace Elmebex.Wacs.Common.Rabbitry.Topology
     {
         string Name { get; }
         /// <summary>
-        /// The queue is consumed from the moment the first handler is added.
+        /// The queue is consumed from the moment the first handler is added until the last one is
+        /// removed.
         /// </summary>
         event Action<byte[], MessageProperties> OnMessageReceived;
     }
@@ -164,6 +165,7 @@ namespace Elmebex.Wacs.Common.Rabbitry.Topology
         private readonly IModel _channel;
         private Action<byte[], MessageProperties> _handlers;
         private bool _consuming;
+        private string _consumerTag;
 
         internal Queue(string name, IModel channel)
         {
@@ -189,12 +191,18 @@ namespace Elmebex.Wacs.Common.Rabbitry.Topology
                         ReplyToQueue = delivery.BasicProperties.ReplyTo,
                         Expiration = delivery.BasicProperties.Expiration
                     });
-                    _channel.BasicConsume(Name, true, consumer);
+                    _consumerTag = _channel.BasicConsume(Name, true, consumer);
                 }
             }
             remove
             {
-                lock (_channel) _handlers -= value;
+                lock (_channel)
+                {
+                    _handlers -= value;
+                    if (_handlers != null || !_consuming || !_channel.IsOpen) return;
+                    _consuming = false;
+                    _channel.BasicCancel(_consumerTag);
+                }
             }
         }
     }
