@@ -91,7 +91,7 @@ namespace Elmebex.Wacs.Api
                     command = JsonSerializerUtility.Deserialize<GetWaveCamerasTSCommand>(this.CommandAsJSON);
                     break;
                 case WacsControlCommandType.RestartWaveTS:
-                    command = JsonSerializerUtility.Deserialize<RestarttWaveTSCommand>(this.CommandAsJSON);
+                    command = JsonSerializerUtility.Deserialize<RestartWaveTSCommand>(this.CommandAsJSON);
                     break;
                 case WacsControlCommandType.DatabaseSync:
                     command = JsonSerializerUtility.Deserialize<DatabaseSyncCommand>(this.CommandAsJSON);
@@ -114,87 +114,87 @@ namespace Elmebex.Wacs.Api
             if (wacsCommand is AddOrModifyCardHolderCommand)
             {
                 this.CommandType = WacsControlCommandType.AddOrModifyCardHolder;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<AddOrModifyCardHolderCommand>(wacsCommand as AddOrModifyCardHolderCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is ClearForcedDoorAlarmCommand)
             {
                 this.CommandType = WacsControlCommandType.ClearForcedDoorAlarm;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<ClearForcedDoorAlarmCommand>(wacsCommand as ClearForcedDoorAlarmCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is DeleteCardCommand)
             {
                 this.CommandType = WacsControlCommandType.DeleteCard;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<DeleteCardCommand>(wacsCommand as DeleteCardCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }           
             else if (wacsCommand is GetControllerStatusCommand)
             {
                 this.CommandType = WacsControlCommandType.GetControllerStatus;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<GetControllerStatusCommand>(wacsCommand as GetControllerStatusCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is LockUnlockDoorsCommand)
             {
                 this.CommandType = WacsControlCommandType.LockUnlockDoors;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<LockUnlockDoorsCommand>(wacsCommand as LockUnlockDoorsCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is ResetCardStatusCommand)
             {
                 this.CommandType = WacsControlCommandType.ResetCardStatus;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<ResetCardStatusCommand>(wacsCommand as ResetCardStatusCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is DiscoveryBoardsCommand)
             {
                 this.CommandType = WacsControlCommandType.DiscoveryBoards;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<DiscoveryBoardsCommand>(wacsCommand as DiscoveryBoardsCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is RestartServerCommand)
             {
                 this.CommandType = WacsControlCommandType.RestartServer;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<RestartServerCommand>(wacsCommand as RestartServerCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is SetRelayOnOrOffCommand)
             {
                 this.CommandType = WacsControlCommandType.SetRelayOnOrOff;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<SetRelayOnOrOffCommand>(wacsCommand as SetRelayOnOrOffCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is SynchronizeDataCommand)
             {
                 this.CommandType = WacsControlCommandType.SynchronizeData;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<SynchronizeDataCommand>(wacsCommand as SynchronizeDataCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is SupremaScanFaceCommand)
             {
                 this.CommandType = WacsControlCommandType.SupremaScanFaceCommand;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<SupremaScanFaceCommand>(wacsCommand as SupremaScanFaceCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is GrantAccessCommand)
             {
                 this.CommandType = WacsControlCommandType.GrantAccessCommand;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<GrantAccessCommand>(wacsCommand as GrantAccessCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is ConnectWaveTSCommand)
             {
                 this.CommandType = WacsControlCommandType.ConnectWaveTS;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<ConnectWaveTSCommand>(wacsCommand as ConnectWaveTSCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is SynchronizeTSCommand)
             {
                 this.CommandType = WacsControlCommandType.SynchronizeWaveTS;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<SynchronizeTSCommand>(wacsCommand as SynchronizeTSCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is DatabaseSyncCommand)
             {
                 this.CommandType = WacsControlCommandType.DatabaseSync;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<DatabaseSyncCommand>(wacsCommand as DatabaseSyncCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
             else if (wacsCommand is GetWaveCamerasTSCommand)
             {
                 this.CommandType = WacsControlCommandType.GetWaveCameras;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<GetWaveCamerasTSCommand>(wacsCommand as GetWaveCamerasTSCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }       
-            else if (wacsCommand is RestarttWaveTSCommand)
+            else if (wacsCommand is RestartWaveTSCommand)
             {
                 this.CommandType = WacsControlCommandType.RestartWaveTS;
-                this.CommandAsJSON = JsonSerializerUtility.Serialize<RestarttWaveTSCommand>(wacsCommand as RestarttWaveTSCommand);
+                this.CommandAsJSON = JsonSerializerUtility.Serialize(wacsCommand);
             }
         }
     }
@@ -257,7 +257,7 @@ namespace Elmebex.Wacs.Api
                     commandResponse = JsonSerializerUtility.Deserialize<GetWaveCamerasTSCommandResponse>(this.CommandResponseAsJSON);
                     break;
                 case WacsControlCommandType.RestartWaveTS:
-                    commandResponse = JsonSerializerUtility.Deserialize<RestarttWaveTSCommandResponse>(this.CommandResponseAsJSON);
+                    commandResponse = JsonSerializerUtility.Deserialize<RestartWaveTSCommandResponse>(this.CommandResponseAsJSON);
                     break;
                 case WacsControlCommandType.DatabaseSync:
                     commandResponse = JsonSerializerUtility.Deserialize<DatabaseSyncCommandResponse>(this.CommandResponseAsJSON);
@@ -279,52 +279,52 @@ namespace Elmebex.Wacs.Api
             if (wacsCommandResponse is RestartServerCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.RestartServer;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<RestartServerCommandResponse>(wacsCommandResponse as RestartServerCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is AddOrModifyCardHolderCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.AddOrModifyCardHolder;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<AddOrModifyCardHolderCommandResponse>(wacsCommandResponse as AddOrModifyCardHolderCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is SynchronizeDataCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.SynchronizeData;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<SynchronizeDataCommandResponse>(wacsCommandResponse as SynchronizeDataCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is DiscoveryBoardsCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.DiscoveryBoards;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<DiscoveryBoardsCommandResponse>(wacsCommandResponse as DiscoveryBoardsCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is SupremaScanFaceCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.SupremaScanFaceCommand;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<SupremaScanFaceCommandResponse>(wacsCommandResponse as SupremaScanFaceCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is ConnectWaveTSCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.ConnectWaveTS;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<ConnectWaveTSCommandResponse>(wacsCommandResponse as ConnectWaveTSCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is SynchronizeTSCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.SynchronizeWaveTS;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<SynchronizeTSCommandResponse>(wacsCommandResponse as SynchronizeTSCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is DatabaseSyncCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.DatabaseSync;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<DatabaseSyncCommandResponse>(wacsCommandResponse as DatabaseSyncCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             else if (wacsCommandResponse is GetWaveCamerasTSCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.GetWaveCameras;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<GetWaveCamerasTSCommandResponse>(wacsCommandResponse as GetWaveCamerasTSCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
-            else if (wacsCommandResponse is RestarttWaveTSCommandResponse)
+            else if (wacsCommandResponse is RestartWaveTSCommandResponse)
             {
                 this.CommandType = WacsControlCommandType.RestartWaveTS;
-                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize<RestarttWaveTSCommandResponse>(wacsCommandResponse as RestarttWaveTSCommandResponse);
+                this.CommandResponseAsJSON = JsonSerializerUtility.Serialize(wacsCommandResponse);
             }
             
         }

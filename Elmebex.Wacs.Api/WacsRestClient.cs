@@ -334,7 +334,7 @@ namespace Elmebex.Wacs.Api
             //  https://github.com/restsharp/RestSharp/wiki/Deserialization#json
 
             _client = new RestClient();
-            _client.UserAgent = "wacs-net/" + version + " (.NET " + Environment.Version.ToString() + ")";
+            _client.UserAgent = "wacs-net/" + version + " (.NET " + Environment.Version + ")";
             _client.AddDefaultHeader("Accept-charset", "utf-8");
             _client.AddDefaultHeader("Accept", "Application/json");
             _client.AddDefaultHeader("Content-Type", "Application/json");
@@ -350,7 +350,7 @@ namespace Elmebex.Wacs.Api
 
             if (_authToken != null)
             {
-                _client.Authenticator = new JwtAuthenticator(_authToken.ToString());
+                _client.Authenticator = new JwtAuthenticator(_authToken);
             }
 
             _client.Timeout = 30500;
@@ -392,7 +392,7 @@ namespace Elmebex.Wacs.Api
                     System.Text.Encoding.UTF8.GetString(resp.RawBytes);
                     var jsonStr = String.Format(json, rawExceptionString);
                     resp.Content = null;
-                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr.ToString());
+                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
                 }
                 else
                 {
@@ -412,13 +412,10 @@ namespace Elmebex.Wacs.Api
 
             if (response.ErrorException != null)
             {
-                Type type;
-                if ((type = response.ErrorException.GetType()) != null)
+                var type = response.ErrorException.GetType();
+                if (type == typeof(WacsLicenseException) || type == typeof(WacsAlertException))
                 {
-                    if (type == typeof(WacsLicenseException) || type == typeof(WacsAlertException))
-                    {
-                        throw response.ErrorException;
-                    }
+                    throw response.ErrorException;
                 }
             }
 
@@ -443,7 +440,7 @@ namespace Elmebex.Wacs.Api
                     System.Text.Encoding.UTF8.GetString(resp.RawBytes);
                     var jsonStr = String.Format(json, rawExceptionString);
                     resp.Content = null;
-                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr.ToString());
+                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
                 }
             };
 
@@ -473,7 +470,7 @@ namespace Elmebex.Wacs.Api
                     System.Text.Encoding.UTF8.GetString(resp.RawBytes);
                     var jsonStr = String.Format(json, rawExceptionString);
                     resp.Content = null;
-                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr.ToString());
+                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
                 }
             };
 
@@ -495,7 +492,7 @@ namespace Elmebex.Wacs.Api
                     System.Text.Encoding.UTF8.GetString(resp.RawBytes);
                     var jsonStr = String.Format(json, rawExceptionString);
                     resp.Content = null;
-                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr.ToString());
+                    resp.RawBytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
                 }
             };
 
@@ -783,7 +780,7 @@ namespace Elmebex.Wacs.Api
 
         #endregion
 
-        #region Upload witch restoring client database
+        #region Upload with restoring client database
 
         public bool UploadDatabaseBackupFile(string path)
         {
@@ -1091,8 +1088,7 @@ namespace Elmebex.Wacs.Api
         public virtual List<Model.EventRule.WAVESourceControllerWacs> GetEventRuleByParam(string paramKey)
         {
             var request = new RestRequest(Method.GET);
-            string resouce = "/wave/softtrigger/getRuleByParam/" + paramKey;
-            request.Resource = resouce;
+            request.Resource = "/wave/softtrigger/getRuleByParam/" + paramKey;
 
             return Execute<List<Model.EventRule.WAVESourceControllerWacs>>(request);
         }
@@ -1299,21 +1295,21 @@ namespace Elmebex.Wacs.Api
         }
 
         //system/boards/{id}/inputs
-        public virtual List<Input> GetInputsByBoard(int controllerId)
+        public virtual List<Input> GetInputsByBoard(int boardId)
         {
             var request = new RestRequest();
             request.Resource = "system/boards/{id}/inputs";
-            request.AddParameter("id", controllerId, ParameterType.UrlSegment);
+            request.AddParameter("id", boardId, ParameterType.UrlSegment);
 
             return Execute<List<Input>>(request);
         }
 
         //system/boards/{id}/outputs
-        public virtual List<Output> GetOutputsByBoard(int controllerId)
+        public virtual List<Output> GetOutputsByBoard(int boardId)
         {
             var request = new RestRequest();
             request.Resource = "system/boards/{id}/outputs";
-            request.AddParameter("id", controllerId, ParameterType.UrlSegment);
+            request.AddParameter("id", boardId, ParameterType.UrlSegment);
 
             return Execute<List<Output>>(request);
         }

@@ -55,12 +55,12 @@ namespace Elmebex.Wacs.Api
     }
 
     [Serializable]
-    public class RestarttWaveTSCommand : WacsControlCommand
+    public class RestartWaveTSCommand : WacsControlCommand
     {
 
     }
     [Serializable]
-    public class RestarttWaveTSCommandResponse : WacsControlCommandResponse
+    public class RestartWaveTSCommandResponse : WacsControlCommandResponse
     {
         public bool Success { get; set; }
         public bool WaveStatus { get; set; }

@@ -62,7 +62,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             {
                 response = GetCameras();
             }
-            else if (command is RestarttWaveTSCommand)
+            else if (command is RestartWaveTSCommand)
             {
                 response = Restart();
             }
@@ -106,14 +106,14 @@ namespace Elmebex.Wacs.Wave.TransactionServer
             return response;
         }
 
-        private RestarttWaveTSCommandResponse Restart()
+        private RestartWaveTSCommandResponse Restart()
         {
             StopListener();
             if (_configuration != null)
             {
                 ConnectWaveAndListen();
             }
-            var response = new RestarttWaveTSCommandResponse { WaveStatus = _waveIsConnected, TSStatus = ListenerIsRunning };
+            var response = new RestartWaveTSCommandResponse { WaveStatus = _waveIsConnected, TSStatus = ListenerIsRunning };
             response.Success = response.WaveStatus && response.TSStatus;
             response.Result = response.Success ? WacsCommandResult.Success : WacsCommandResult.Failed;
             return response;

@@ -12,7 +12,7 @@ namespace Elmebex.Wacs.Api.Model
     /// may belong to many lists at once, and none of the lists are changed after type
     /// initialization.
     /// </summary>
-    public static class WacsModelExtenions
+    public static class WacsModelExtensions
     {
         /// <summary>
         /// True for every code outside the normal set, including values added to the enum later.
@@ -65,7 +65,7 @@ namespace Elmebex.Wacs.Api.Model
 
         public static bool IsACFailEvent(this WacsEventCode eventCode)
         {
-            return _aCFailEvents.Contains(eventCode);
+            return _acFailEvents.Contains(eventCode);
         }
 
         public static bool IsBatteryFailEvent(this WacsEventCode eventCode)
@@ -78,9 +78,9 @@ namespace Elmebex.Wacs.Api.Model
             return _normalInputEvents.Contains(eventCode);
         }
 
-        public static bool IsBreakGlassrEvent(this WacsEventCode eventCode)
+        public static bool IsBreakGlassEvent(this WacsEventCode eventCode)
         {
-            return _breakGlassrEvents.Contains(eventCode);
+            return _breakGlassEvents.Contains(eventCode);
         }
 
         public static bool IsPanicButtonEvent(this WacsEventCode eventCode)
@@ -156,7 +156,7 @@ namespace Elmebex.Wacs.Api.Model
         /// </summary>
         public static bool IsAutoRefreshOutputEvent(this WacsEventCode eventCode)
         {
-            return _autoRefreshOuputEvents.Contains(eventCode);
+            return _autoRefreshOutputEvents.Contains(eventCode);
         }
 
         public static bool IsRexSwitchStatusEvent(this WacsEventCode eventCode)
@@ -251,7 +251,7 @@ namespace Elmebex.Wacs.Api.Model
             WacsEventCode.TamperSwitchCableBrokenAlarmCleared
         };
 
-        private static readonly List<WacsEventCode> _aCFailEvents = new List<WacsEventCode>()
+        private static readonly List<WacsEventCode> _acFailEvents = new List<WacsEventCode>()
         {
             WacsEventCode.ACFailureSignalOccured,
             WacsEventCode.ACFailureSignalReleased,
@@ -293,10 +293,10 @@ namespace Elmebex.Wacs.Api.Model
 
         /// <summary>
         /// This list has no Cleared codes for the short-circuit and cable-broken alarms.
-        /// IsBreakGlassrEvent is false for those two codes, while IsIOEvent and IsInputStatusEvent
+        /// IsBreakGlassEvent is false for those two codes, while IsIOEvent and IsInputStatusEvent
         /// are true for them.
         /// </summary>
-        private static readonly List<WacsEventCode> _breakGlassrEvents = new List<WacsEventCode>()
+        private static readonly List<WacsEventCode> _breakGlassEvents = new List<WacsEventCode>()
         {
             WacsEventCode.BreakGlassSignalOccurred,
             WacsEventCode.BreakGlassSignalReleased,
@@ -307,7 +307,7 @@ namespace Elmebex.Wacs.Api.Model
         };
 
         /// <summary>
-        /// Same shape as _breakGlassrEvents. The panic-button short-circuit and cable-broken
+        /// Same shape as _breakGlassEvents. The panic-button short-circuit and cable-broken
         /// Cleared codes are in _ioEvents and _inputStatusEvents but not here.
         /// </summary>
         private static readonly List<WacsEventCode> _panicButtonEvents = new List<WacsEventCode>()
@@ -379,7 +379,7 @@ namespace Elmebex.Wacs.Api.Model
         };
 
         /// <summary>
-        /// Combines _tamperEvents, _aCFailEvents and _batteryFailEvents with reader tamper and
+        /// Combines _tamperEvents, _acFailEvents and _batteryFailEvents with reader tamper and
         /// connect and disconnect codes. Changes to those three lists are not mirrored here
         /// automatically.
         /// </summary>
@@ -688,7 +688,7 @@ namespace Elmebex.Wacs.Api.Model
         /// <summary>
         /// Holds the same two codes as _outputEvents. Editing one list does not change the other.
         /// </summary>
-        private static readonly List<WacsEventCode> _autoRefreshOuputEvents = new List<WacsEventCode>()
+        private static readonly List<WacsEventCode> _autoRefreshOutputEvents = new List<WacsEventCode>()
         {
             WacsEventCode.RelayOn,
             WacsEventCode.RelayOff

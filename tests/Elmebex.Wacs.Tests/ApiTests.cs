@@ -27,7 +27,7 @@ namespace Elmebex.Wacs.Tests
             yield return new object[] { new ConnectWaveTSCommand(), WacsControlCommandType.ConnectWaveTS };
             yield return new object[] { new SynchronizeTSCommand { SyncType = SynchWaveDataType.All }, WacsControlCommandType.SynchronizeWaveTS };
             yield return new object[] { new GetWaveCamerasTSCommand(), WacsControlCommandType.GetWaveCameras };
-            yield return new object[] { new RestarttWaveTSCommand(), WacsControlCommandType.RestartWaveTS };
+            yield return new object[] { new RestartWaveTSCommand(), WacsControlCommandType.RestartWaveTS };
             yield return new object[] { new DatabaseSyncCommand(), WacsControlCommandType.DatabaseSync };
         }
 
@@ -57,7 +57,7 @@ namespace Elmebex.Wacs.Tests
             yield return new object[] { new SynchronizeTSCommandResponse { Success = true }, WacsControlCommandType.SynchronizeWaveTS };
             yield return new object[] { new DatabaseSyncCommandResponse(), WacsControlCommandType.DatabaseSync };
             yield return new object[] { new GetWaveCamerasTSCommandResponse { Success = true }, WacsControlCommandType.GetWaveCameras };
-            yield return new object[] { new RestarttWaveTSCommandResponse { TSStatus = true }, WacsControlCommandType.RestartWaveTS };
+            yield return new object[] { new RestartWaveTSCommandResponse { TSStatus = true }, WacsControlCommandType.RestartWaveTS };
         }
 
         [Theory]

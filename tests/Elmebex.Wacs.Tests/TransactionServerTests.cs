@@ -150,7 +150,7 @@ namespace Elmebex.Wacs.Tests
                 Assert.Equal("{5f0c6a8e-0001-4000-8000-000000000001}", cameras.Server.id);
                 Assert.Equal(new[] { "Lobby", "Car park" }, cameras.Cameras.Select(c => c.name));
 
-                var restarted = sender.Send<RestarttWaveTSCommandResponse>(new RestarttWaveTSCommand());
+                var restarted = sender.Send<RestartWaveTSCommandResponse>(new RestartWaveTSCommand());
                 Assert.True(restarted.Success);
                 Assert.True(restarted.WaveStatus);
                 Assert.True(restarted.TSStatus);
