@@ -116,7 +116,7 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
                 return;
             }
 
-            using (var roundRectangleGraphicsPath = _getRoundRectangle(ClientRectangle)) {
+            using (var roundRectangleGraphicsPath = GetRoundRectangle(ClientRectangle)) {
                 // Anti-aliasing smooths the arcs. It is set before both the fill and the stroke so
                 // that each one uses it.
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -138,7 +138,7 @@ namespace Elmebex.Wacs.Common.Controls.Accessory {
         /// two straight lines, and GraphicsPath joins each segment to the previous one with a
         /// straight edge. The caller owns and disposes the returned path.
         /// </summary>
-        private GraphicsPath _getRoundRectangle(Rectangle rectangle) {
+        private GraphicsPath GetRoundRectangle(Rectangle rectangle) {
             var graphicsPath = new GraphicsPath();
             var x = rectangle.X;
             var y = rectangle.Y;

@@ -56,7 +56,7 @@ namespace Elmebex.Wacs.Common.Util.Data
         /// Written into the Client key only when that key does not exist yet. A key that exists
         /// without this value is not refilled; it loads as an empty document.
         /// </summary>
-        private static readonly string _cleintDefaultXml = @"<?xml version=""1.0"" encoding=""UTF-16""?>
+        private static readonly string _clientDefaultXml = @"<?xml version=""1.0"" encoding=""UTF-16""?>
                 <client>
                     <events>
                     </events>
@@ -321,7 +321,7 @@ namespace Elmebex.Wacs.Common.Util.Data
         private RegistryKey MakeDefaultClientRegistry()
         {
             var key = CreateClientRegistryKey();
-            key?.SetValue(SAMS_FILE_KEY, _cleintDefaultXml);
+            key?.SetValue(SAMS_FILE_KEY, _clientDefaultXml);
             return key;
         }
 
@@ -1237,9 +1237,9 @@ namespace Elmebex.Wacs.Common.Util.Data
         /// <param name="path"></param>
         /// <param name="elementName"></param>
         /// <param name="searchAttributeName"></param>
-        /// <param name="searchAttrivuteValue"></param>
+        /// <param name="searchAttributeValue"></param>
         /// <param name="attributeList"></param>
-        public void SetAttributes(string path, string elementName, string searchAttributeName, string searchAttrivuteValue, StarXmlAttributeList attributeList)
+        public void SetAttributes(string path, string elementName, string searchAttributeName, string searchAttributeValue, StarXmlAttributeList attributeList)
         {
             // Same rule as above, for the first element whose search attribute matches. Nothing is
             // saved when no element matches.
@@ -1254,7 +1254,7 @@ namespace Elmebex.Wacs.Common.Util.Data
                     if (fNode.Attributes != null)
                     {
                         if (fNode.Attributes[searchAttributeName]?.Value != null &&
-                            fNode.Attributes[searchAttributeName].Value.Equals(searchAttrivuteValue))
+                            fNode.Attributes[searchAttributeName].Value.Equals(searchAttributeValue))
                         {
                             foundNode = fNode;
                             break;

@@ -11,7 +11,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
     /// <summary>
     /// LocalizeEventHandler 델리게이트
     /// </summary>
-    /// <param name="sender">LocalizeEventHanlder 의 sender</param>
+    /// <param name="sender">LocalizeEventHandler 의 sender</param>
     /// <param name="e">LocalizeEventArgs</param>
     public delegate void LocalizeEventHandler(object sender, LocalizeEventArgs e);
 

@@ -310,7 +310,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
         {
             // A code is looked up in the cache first; only codes not yet cached go to the database
             // in one query.
-            return GetLocalizedText(TBLNAME_FORM, 0, languageType, languageCodes); ;
+            return GetLocalizedText(TBLNAME_FORM, 0, languageType, languageCodes);
         }
 
         #endregion GetLocalizedForm(LanguageType languageType, params String[] languageCodes)
@@ -468,7 +468,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
         {
             // The batch path has no fallback to form captions, so it may return the code where the
             // single-code path returns a caption.
-            return GetLocalizedText(TBLNAME_TOOLTIP, 0, languageType, languageCodes); ;
+            return GetLocalizedText(TBLNAME_TOOLTIP, 0, languageType, languageCodes);
         }
 
         #endregion GetLocalizedTooltip(LanguageType languageType, params String[] languageCodes)
@@ -748,7 +748,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
                     {
                         // The TYPE column is converted to byte and cast to the message type; rows
                         // whose value does not convert are skipped.
-                        _cachedLocalizedMessage[reader.GetString(0)] = new WacsMessage((WacsMessage.MessageType)(Byte)Convert.ToByte(reader.GetValue(2)), reader.GetString(1));
+                        _cachedLocalizedMessage[reader.GetString(0)] = new WacsMessage((WacsMessage.MessageType)Convert.ToByte(reader.GetValue(2)), reader.GetString(1));
                     }
                     catch
                     {
@@ -1027,7 +1027,7 @@ namespace Elmebex.Wacs.Common.Util.Localization
                 // A missing row yields a message of type None whose text is the code, so callers
                 // still get a non-null message.
                 return reader.Read() 
-                    ? new WacsMessage((WacsMessage.MessageType)(Byte)Convert.ToByte(reader.GetValue(2)), reader.GetString(1))
+                    ? new WacsMessage((WacsMessage.MessageType)Convert.ToByte(reader.GetValue(2)), reader.GetString(1))
                     : new WacsMessage(WacsMessage.MessageType.None, languageCode);
             }
             finally
