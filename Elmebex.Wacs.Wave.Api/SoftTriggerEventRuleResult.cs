@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 namespace Elmebex.Wacs.Wave.Api
 {
-    public class SoftTriggerEvenRuleResult
+    public class SoftTriggerEventRuleResult
     {
         public string ruleName { get; set; }
         public string type { get; set; }

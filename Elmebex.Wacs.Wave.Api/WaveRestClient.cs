@@ -44,7 +44,7 @@ namespace Elmebex.Wacs.Wave.Api
         public bool Connect()
         {
             GetSessionToken();
-            return _authToken != null ? true : false;
+            return _authToken != null;
         }
 
         public T Execute<T>(string resource, object JSON, WaveRestAPIConstant.Method method)
@@ -75,8 +75,7 @@ namespace Elmebex.Wacs.Wave.Api
                     request.AddParameter("application/json", objText, ParameterType.RequestBody);
                 }
                 var response = _client.Execute(request);
-                T res = JsonConvert.DeserializeObject<T>(response.Content);
-                return res;
+                return JsonConvert.DeserializeObject<T>(response.Content);
             }
             else
             {
@@ -91,7 +90,7 @@ namespace Elmebex.Wacs.Wave.Api
 
             try
             {
-                var request = new RestRequest("/rest/v2/login/sessions", Method.POST)
+                var request = new RestRequest(WaveRestAPIConstant.Resource.TokenResource, Method.POST)
                 {
                     Timeout = 2000
                 };
@@ -135,7 +134,6 @@ namespace Elmebex.Wacs.Wave.Api
             _logger.Debug("Wave token is valid.. checking session");
             try
             {
-                string rawAPIKey = string.Empty;
                 var request = new RestRequest($"{WaveRestAPIConstant.Resource.TokenResource}/{_authToken}", Method.GET)
                 {
                     Timeout = 2000
@@ -147,7 +145,7 @@ namespace Elmebex.Wacs.Wave.Api
                 {
                     var responseObj = JsonConvert.DeserializeObject<ResponseToken>(response.Content);
                     _logger.Debug($"Wave token expires in {responseObj.expiresInS} seconds");
-                    return responseObj.expiresInS < 60 ? false : true;
+                    return responseObj.expiresInS >= 60;
                 }
             }
             catch (Exception e)

@@ -168,8 +168,7 @@ namespace Elmebex.Wacs.Wave.Api
                 _wacsDataProvider = _container.Resolve<IWacsDataProvider>();
             }
 
-            var res = _wacsDataProvider != null;
-            return res;
+            return _wacsDataProvider != null;
         }
 
 
@@ -268,9 +267,9 @@ namespace Elmebex.Wacs.Wave.Api
 
             _listenerContextCollection.CompleteAdding();
 
-            foreach (Thread _processor in _processors)
+            foreach (Thread processor in _processors)
             {
-                _processor.Join();
+                processor.Join();
             }
 
             _listenerContextCollection.Dispose();

@@ -214,7 +214,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer
                 var data = _eventProcessor.GetData(JsonSerializerUtility.Deserialize<WacsEvent>(Encoding.UTF8.GetString(message)));
                 if (data != null)
                 {
-                    _wave.Execute<CreateEventResponse>(WaveRestAPIConstant.Resource.CreateEventResouce, data, WaveRestAPIConstant.Method.POST);
+                    _wave.Execute<CreateEventResponse>(WaveRestAPIConstant.Resource.CreateEventResource, data, WaveRestAPIConstant.Method.POST);
                 }
             }
             catch (Exception ex)

@@ -9,7 +9,7 @@ namespace Elmebex.Wacs.Wave.Api.Model
         public class Resource
         {
             public const string TokenResource = "/rest/v2/login/sessions";
-            public const string CreateEventResouce = "api/createEvent";
+            public const string CreateEventResource = "api/createEvent";
 
             /// <summary>
             /// Get available devices

@@ -34,7 +34,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
         public void SynchronizeSoftTriggers(List<WaveEventRule> waveRules)
         {
             var rules = _gateway.GetAllSoftTriggerDetail() ?? new List<SoftTriggerEventRule>();
-            var mapped = new List<SoftTriggerEvenRuleResult>();
+            var mapped = new List<SoftTriggerEventRuleResult>();
             foreach (var rule in rules)
             {
                 var existing = waveRules.Find(w => w.id != null && w.id == rule.waveId);
@@ -44,7 +44,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 if (existing != null && Same(existing, wanted)) continue;
 
                 var result = Save(wanted, EventRuleEventType.SOFTTRIGGER_EVENT, rule.caption, existing != null);
-                mapped.Add(new SoftTriggerEvenRuleResult
+                mapped.Add(new SoftTriggerEventRuleResult
                 {
                     ruleName = rule.name, type = result.Type, subType = result.SubType, isSuccess = result.IsSuccess,
                     wacsId = rule.id, waveId = wanted.id, existSaveIdWave = result.ExistSaveIdWave, operation = result.Operation
@@ -53,7 +53,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
             foreach (var orphan in Orphans(waveRules, WaveRestAPIConstant.EventType.SoftwareTriggerEvent, rules.Select(r => r.waveId)))
             {
                 var result = Remove(orphan, EventRuleEventType.SOFTTRIGGER_EVENT);
-                mapped.Add(new SoftTriggerEvenRuleResult
+                mapped.Add(new SoftTriggerEventRuleResult
                 {
                     ruleName = orphan.comment, type = result.Type, isSuccess = result.IsSuccess,
                     waveId = orphan.id, existSaveIdWave = true, operation = result.Operation
