@@ -20,7 +20,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
         Visitor GetVisitorByPsnId(int psnId);
         string GetCompanyName(int companyId);
         string GetLocationName(int buildingFloorId);
-        string GetBuildindName(int buildingId);
+        string GetBuildingName(int buildingId);
         string GetEventName(WacsEventCode eventCode);
         void ResetCache();
     }

@@ -82,10 +82,10 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
         public string GetLocationName(int buildingFloorId)
         {
             var floor = All<BuildingFloor>().Find(f => f.id == buildingFloorId);
-            return floor == null ? null : (GetBuildindName(floor.bldId) + " " + floor.name).Trim();
+            return floor == null ? null : (GetBuildingName(floor.bldId) + " " + floor.name).Trim();
         }
 
-        public string GetBuildindName(int buildingId) => All<Building>().Find(b => b.id == buildingId)?.name;
+        public string GetBuildingName(int buildingId) => All<Building>().Find(b => b.id == buildingId)?.name;
 
         public string GetEventName(WacsEventCode eventCode) => All<EventCodeName>().Find(e => e.eventCode == eventCode)?.name;
 

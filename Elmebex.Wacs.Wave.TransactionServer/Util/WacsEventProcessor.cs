@@ -13,13 +13,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
     {
         private ILogger _logger;
         private Dictionary<WacsEventCode, string> _eventNameMap;
-        private IWacsCacheManager _wacsClient;
+        private IWacsCacheManager _cacheManager;
         public WacsEventProcessor(IUnityContainer container,
             Dictionary<WacsEventCode, string> eventNameMap)
         {
             this._logger = container.Resolve<ILogger>();
             this._eventNameMap = eventNameMap;
-            this._wacsClient = container.Resolve<IWacsCacheManager>();
+            this._cacheManager = container.Resolve<IWacsCacheManager>();
         }
 
         /// <summary>
@@ -30,10 +30,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
             if (wacsEvent != null)
             {
                 Console.WriteLine(wacsEvent.eventCode.ToString());
-                if (wacsEvent != null)
-                {
-                    return ProcessWacsEvent(wacsEvent);
-                }
+                return ProcessWacsEvent(wacsEvent);
             }
             return null;
         }
@@ -95,24 +92,24 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
             return CardEventTask(pacsCardEvent);
         }
 
-        private GenericEventData ProcessPacsDeviceEvent(WacsEvent WacsEvent)
+        private GenericEventData ProcessPacsDeviceEvent(WacsEvent wacsEvent)
         {
-            return DeviceEventTask(WacsEvent);
+            return DeviceEventTask(wacsEvent);
         }
 
-        private GenericEventData ProcessPacsIOEvent(WacsEvent WacsEvent)
+        private GenericEventData ProcessPacsIOEvent(WacsEvent wacsEvent)
         {
-            return IOEventTask(WacsEvent);
+            return IOEventTask(wacsEvent);
         }
 
-        private GenericEventData ProcessPacsDoorEvent(WacsEvent WacsEvent)
+        private GenericEventData ProcessPacsDoorEvent(WacsEvent wacsEvent)
         {           
-            return DoorEventTask(WacsEvent);
+            return DoorEventTask(wacsEvent);
         }
 
         private GenericEventData ProcessOutputEvent(WacsEvent wacsEvent)
         {
-            return OuputEventTask(wacsEvent);
+            return OutputEventTask(wacsEvent);
         }
 
         private GenericEventData CardEventTask(WacsEvent wacsEvent)
@@ -129,7 +126,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 int siteId = wes.id;
                 int boardHardwareId = wes.boardNumber;
                 int hardwareIndex = wes.ioIndex;
-                Door door = _wacsClient.GetDoor(siteId, boardHardwareId, hardwareIndex);
+                Door door = _cacheManager.GetDoor(siteId, boardHardwareId, hardwareIndex);
                 if(door == null)
                 {
                     _logger.Error(wacsEvent.eventCode.ToString());
@@ -140,10 +137,10 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                     return ElevatorCardEventTask(wacsEvent);
                 }                
 
-                Controller controller = _wacsClient.GetController(siteId);
+                Controller controller = _cacheManager.GetController(siteId);
                 if (controller == null)
                     return null;
-                Board board = _wacsClient.GetBoard(siteId, boardHardwareId);
+                Board board = _cacheManager.GetBoard(siteId, boardHardwareId);
                 string deviceName = controller.name;
 
                 if (board != null)
@@ -163,7 +160,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 }
 
                 // locationName
-                string locationName = _wacsClient.GetLocationName(door.bldflrId); // Building + Floor
+                string locationName = _cacheManager.GetLocationName(door.bldflrId); // Building + Floor
 
                 // eventType
                 EventType eventType = wacsEvent.eventCode.IsAlarm() ? EventType.Emergency : EventType.Normal;
@@ -187,15 +184,11 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 {
                     if (cardHolder.isVisitor == true)
                     {
-                        Elmebex.Wacs.Api.Model.Visitor vis = _wacsClient.GetVisitorByPsnId(cardHolder.id);
+                        Elmebex.Wacs.Api.Model.Visitor vis = _cacheManager.GetVisitorByPsnId(cardHolder.id);
                         if (vis != null)
                         {
                             // Visitor names get the visitor type tag in brackets before them.
                             cardName = string.Format("[{0}] {1}", PsnType.VISITOR, vis.name);
-
-                            CardHolderPhoto chp = new CardHolderPhoto(cardHolder.id, vis.photo);
-                            Elmebex.Wacs.Api.Model.CardHolder ch = new Elmebex.Wacs.Api.Model.CardHolder();                            
-                            ch.photo = chp;
 
                             company = vis.company;
                         }
@@ -205,7 +198,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                         // Holders that are not visitors take their company from the company table
                         // by id.
                         cardName = cardHolder.name;
-                        company = _wacsClient.GetCompanyName(cardHolder.companyId);
+                        company = _cacheManager.GetCompanyName(cardHolder.companyId);
                     }
                 }
 
@@ -216,13 +209,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                     GenericEventData ged = new GenericEventData()
                     {
                         source = string.Format("{0}_{1}", mapKey, (int)wacsEvent.eventCode),
-                        caption = _wacsClient.GetEventName(wacsEvent.eventCode),                        
+                        caption = _cacheManager.GetEventName(wacsEvent.eventCode),                        
                     };
 
                     ged.description =
                         BuildGenericEventCaption(eventType.ToString(),
                         wacsEvent.occuredDateTime.ToString(),
-                        _wacsClient.GetEventName(wacsEvent.eventCode),
+                        _cacheManager.GetEventName(wacsEvent.eventCode),
                         locationName,
                         door.name,
                         cardName,
@@ -288,10 +281,10 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
 
                 //Logics start here
                 //Check if door or elevator...at this point taking only the elevator in to consideration
-                Controller controller = _wacsClient.GetController(siteId);
-                Board board = _wacsClient.GetBoard(siteId, boardHardwareId);
+                Controller controller = _cacheManager.GetController(siteId);
+                Board board = _cacheManager.GetBoard(siteId, boardHardwareId);
 
-                Lift elevator = _wacsClient.GetElevator(siteId, boardHardwareId, hardwareIndex);
+                Lift elevator = _cacheManager.GetElevator(siteId, boardHardwareId, hardwareIndex);
                 if (elevator == null)
                 {
                     _logger.Error(wacsEvent.eventCode.ToString());
@@ -315,7 +308,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
 
 
                 // locationName
-                string locationName = _wacsClient.GetBuildindName(elevator.bldId); // Building + Floor
+                string locationName = _cacheManager.GetBuildingName(elevator.bldId); // Building + Floor
 
                 // eventType
                 EventType eventType = wacsEvent.eventCode.IsAlarm() ? EventType.Emergency : EventType.Normal;
@@ -335,14 +328,10 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 {
                     if (cardHolder.isVisitor == true)
                     {
-                        Elmebex.Wacs.Api.Model.Visitor vis = _wacsClient.GetVisitorByPsnId(cardHolder.id);
+                        Elmebex.Wacs.Api.Model.Visitor vis = _cacheManager.GetVisitorByPsnId(cardHolder.id);
                         if (vis != null)
                         {
                             cardName = string.Format("[{0}] {1}", PsnType.VISITOR, vis.name);
-
-                            CardHolderPhoto chp = new CardHolderPhoto(cardHolder.id, vis.photo);
-                            Elmebex.Wacs.Api.Model.CardHolder ch = new Elmebex.Wacs.Api.Model.CardHolder();
-                            ch.photo = chp;
 
                             company = vis.company;
                         }
@@ -350,7 +339,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                     else
                     {
                         cardName = cardHolder.name;
-                        company = _wacsClient.GetCompanyName(cardHolder.companyId);
+                        company = _cacheManager.GetCompanyName(cardHolder.companyId);
                     }
                 }
 
@@ -360,13 +349,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                     GenericEventData ged = new GenericEventData()
                     {
                         source = string.Format("{0}_{1}", mapKey, (int)wacsEvent.eventCode),
-                        caption = _wacsClient.GetEventName(wacsEvent.eventCode),
+                        caption = _cacheManager.GetEventName(wacsEvent.eventCode),
                     };
 
                     ged.description =
                         BuildGenericEventCaption(eventType.ToString(),
                         wacsEvent.occuredDateTime.ToString(),
-                        _wacsClient.GetEventName(wacsEvent.eventCode),
+                        _cacheManager.GetEventName(wacsEvent.eventCode),
                         locationName,
                         elevator.name,
                         cardName,
@@ -408,8 +397,8 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 int siteId = wes.id;
                 int boardHardwareId = wes.boardNumber;
                 int hardwareIndex = wes.ioIndex;
-                Controller controller = _wacsClient.GetController(siteId);
-                Board board = _wacsClient.GetBoard(siteId, boardHardwareId);
+                Controller controller = _cacheManager.GetController(siteId);
+                Board board = _cacheManager.GetBoard(siteId, boardHardwareId);
 
                 if (controller == null)
                 {
@@ -440,7 +429,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 {
                     // If readers then these id's are the door hardwrae index hence
                     int index = wes.ioIndex;
-                    Door door = _wacsClient.GetDoor(siteId, boardHardwareId, index);
+                    Door door = _cacheManager.GetDoor(siteId, boardHardwareId, index);
 
                     if(door == null)
                     {
@@ -450,17 +439,17 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                         return null;
                     }
 
-                    locationName = _wacsClient.GetLocationName(door.bldflrId);
+                    locationName = _cacheManager.GetLocationName(door.bldflrId);
                     deviceName = door.name + $" ( Reader {index+1} )";                    
                 }
                 else // input_alrm, input_norm 
                 {
                     if (board != null)
                     {
-                        Elmebex.Wacs.Api.Model.Input input = _wacsClient.GetInput(board.id, hardwareIndex);
+                        Elmebex.Wacs.Api.Model.Input input = _cacheManager.GetInput(board.id, hardwareIndex);
                         if (input != null)
                         {
-                            locationName = _wacsClient.GetLocationName(input.blfId);
+                            locationName = _cacheManager.GetLocationName(input.blfId);
                         }
                     }
                 }
@@ -476,13 +465,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 GenericEventData ged = new GenericEventData()
                 {
                     source = string.Format("{0}_{1}", mapKey, (int)wacsEvent.eventCode),
-                    caption = _wacsClient.GetEventName(wacsEvent.eventCode),
+                    caption = _cacheManager.GetEventName(wacsEvent.eventCode),
                 };
 
                 ged.description =
                     BuildGenericEventCaption(eventType.ToString(),
                     wacsEvent.occuredDateTime.ToString(),
-                    _wacsClient.GetEventName(wacsEvent.eventCode),
+                    _cacheManager.GetEventName(wacsEvent.eventCode),
                     locationName,
                     string.Empty,
                     string.Empty,
@@ -524,9 +513,9 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 int boardHardwareId = wes.boardNumber;
                 int hardwareIndex = wes.ioIndex;
 
-                Controller controller = _wacsClient.GetController(siteId);
+                Controller controller = _cacheManager.GetController(siteId);
 
-                Board board = _wacsClient.GetBoard(siteId, boardHardwareId);
+                Board board = _cacheManager.GetBoard(siteId, boardHardwareId);
                 if(board == null)
                 {
                     if (this._logger != null)
@@ -541,7 +530,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
 
                     // door_forced_open, door_heldopen, door_normal, aux_input_alrm, aux_input_norm
                     // custom_input_alrm  custom_input_norm
-                    Elmebex.Wacs.Api.Model.Input input = _wacsClient.GetInput(board.id, hardwareIndex);
+                    Elmebex.Wacs.Api.Model.Input input = _cacheManager.GetInput(board.id, hardwareIndex);
                 if (input == null)
                 {
                     if (this._logger != null)
@@ -554,15 +543,12 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 }
                 // Set only for a custom input alarm on a general input; nothing else here reads
                 // it.
-                bool isCustomInput = (wacsEvent.eventCode == WacsEventCode.CUSTOM_IN_ALARM) ? 
-                    (input.Type == InputType.General? true:false) : 
-                    false ;
+                bool isCustomInput = wacsEvent.eventCode == WacsEventCode.CUSTOM_IN_ALARM && input.Type == InputType.General;
 
 
 
-                string locationName = _wacsClient.GetLocationName(input.blfId);
-                string key = string.Empty;
-                key = string.Format("{0} ( {1} )", input.name, board.name);
+                string locationName = _cacheManager.GetLocationName(input.blfId);
+                string key = string.Format("{0} ( {1} )", input.name, board.name);
 
                 // eventType
                 EventType eventType =
@@ -582,13 +568,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 GenericEventData ged = new GenericEventData()
                 {
                     source = string.Format("{0}_{1}", mapKey, (int)wacsEvent.eventCode),
-                    caption = _wacsClient.GetEventName(wacsEvent.eventCode),
+                    caption = _cacheManager.GetEventName(wacsEvent.eventCode),
                 };
 
                 ged.description =
                     BuildGenericEventCaption(eventType.ToString(),
                     wacsEvent.occuredDateTime.ToString(),
-                    _wacsClient.GetEventName(wacsEvent.eventCode),
+                    _cacheManager.GetEventName(wacsEvent.eventCode),
                     locationName,
                     string.Empty,
                     string.Empty,
@@ -613,7 +599,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
         /// <summary>
         /// Output events are always of Normal type, whatever the event code.
         /// </summary>
-        private GenericEventData OuputEventTask(WacsEvent wacsEvent)
+        private GenericEventData OutputEventTask(WacsEvent wacsEvent)
         {
             try
             {
@@ -627,9 +613,9 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 int siteId = wes.id;
                 int boardHardwareId = wes.boardNumber;
                 int hardwareIndex = wes.ioIndex;
-                Controller controller = _wacsClient.GetController(siteId);
+                Controller controller = _cacheManager.GetController(siteId);
 
-                Board board = _wacsClient.GetBoard(siteId, boardHardwareId);
+                Board board = _cacheManager.GetBoard(siteId, boardHardwareId);
                 if(board == null)
                 {
                     if (this._logger != null)
@@ -642,7 +628,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 }
 
 
-                Elmebex.Wacs.Api.Model.Output output = _wacsClient.GetOutput(board.id, hardwareIndex);
+                Elmebex.Wacs.Api.Model.Output output = _cacheManager.GetOutput(board.id, hardwareIndex);
                 if(output == null)
                 {
                     if (this._logger != null)
@@ -655,7 +641,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 }
 
                 
-                string locationName = _wacsClient.GetLocationName(output.blfId);
+                string locationName = _cacheManager.GetLocationName(output.blfId);
                 string key = string.Format("{0} ( {1} )", output.name, board.name);
 
 
@@ -674,13 +660,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                     GenericEventData ged = new GenericEventData()
                 {
                     source = string.Format("{0}_{1}", mapKey, (int)wacsEvent.eventCode),
-                    caption = _wacsClient.GetEventName(wacsEvent.eventCode),
+                    caption = _cacheManager.GetEventName(wacsEvent.eventCode),
                 };
 
                 ged.description =
                     BuildGenericEventCaption(eventType.ToString(),
                     wacsEvent.occuredDateTime.ToString(),
-                    _wacsClient.GetEventName(wacsEvent.eventCode),
+                    _cacheManager.GetEventName(wacsEvent.eventCode),
                     locationName,
                     string.Empty,
                     string.Empty,
@@ -721,16 +707,16 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 int siteId = wes.id;
                 int boardHardwareId = wes.boardNumber;
                 int hardwareIndex = wes.ioIndex;
-                Controller controller = _wacsClient.GetController(siteId);
+                Controller controller = _cacheManager.GetController(siteId);
                 if (controller == null)
                     return null;
-                Board board = _wacsClient.GetBoard(siteId, boardHardwareId);
+                Board board = _cacheManager.GetBoard(siteId, boardHardwareId);
                 string deviceName = controller.name;
                 
                 if (board != null)
                     deviceName = deviceName + "( " + board.name + " )";
 
-                Elmebex.Wacs.Api.Model.Door door = _wacsClient.GetDoor(siteId, boardHardwareId, hardwareIndex);
+                Elmebex.Wacs.Api.Model.Door door = _cacheManager.GetDoor(siteId, boardHardwareId, hardwareIndex);
                 if(door == null)
                 {
                     _logger.Error(wacsEvent.eventCode.ToString());
@@ -743,7 +729,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 if (door.Type == DoorType.Double)
                     hardwareIndex = 0;
 
-                string locationName = _wacsClient.GetLocationName(door.bldflrId);
+                string locationName = _cacheManager.GetLocationName(door.bldflrId);
 
                 // eventType
                 EventType eventType = wacsEvent.eventCode.IsAlarm() ? EventType.Emergency : EventType.Normal;
@@ -759,13 +745,13 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                     GenericEventData ged = new GenericEventData()
                     {
                         source = string.Format("{0}_{1}", mapKey, (int)wacsEvent.eventCode),
-                        caption = _wacsClient.GetEventName(wacsEvent.eventCode),
+                        caption = _cacheManager.GetEventName(wacsEvent.eventCode),
                     };
 
                     ged.description =
                         BuildGenericEventCaption(eventType.ToString(),
                         wacsEvent.occuredDateTime.ToString(),
-                        _wacsClient.GetEventName(wacsEvent.eventCode),
+                        _cacheManager.GetEventName(wacsEvent.eventCode),
                         locationName,
                         door.name,
                         string.Empty,
@@ -804,10 +790,10 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                     if(pacsCardEvent.eventCode.IsCardIdEvent())
                     {
                         Elmebex.Wacs.Api.Model.CardHolderCard cardHolderCard =
-                            this._wacsClient.GetCardHolderCard(cardNumber);
+                            this._cacheManager.GetCardHolderCard(cardNumber);
                         if (cardHolderCard != null)
                         {
-                            cardHolder = this._wacsClient.GetCardHolder(cardHolderCard.psnId);
+                            cardHolder = this._cacheManager.GetCardHolder(cardHolderCard.psnId);
                             // cardNumber is passed by ref and replaced with the number stored on
                             // the card record, so the description shows that form rather than the
                             // raw event value.
@@ -817,12 +803,12 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                         {
                             // A miss may mean the cache predates a newly issued card, so the cache
                             // is reset and the lookup is tried once more before giving up.
-                            this._wacsClient.ResetCache();
+                            this._cacheManager.ResetCache();
 
-                            cardHolderCard = this._wacsClient.GetCardHolderCard(cardNumber);
+                            cardHolderCard = this._cacheManager.GetCardHolderCard(cardNumber);
                             if (cardHolderCard != null)
                             {
-                                cardHolder = this._wacsClient.GetCardHolder(cardHolderCard.psnId);
+                                cardHolder = this._cacheManager.GetCardHolder(cardHolderCard.psnId);
                                 cardNumber = cardHolderCard.cardNumber;
                             }
                         }
