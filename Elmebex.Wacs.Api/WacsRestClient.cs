@@ -326,8 +326,8 @@ namespace Elmebex.Wacs.Api
                 return;
             }
 
-            AssemblyName assembleInfo = new AssemblyName(assembly.FullName);
-            Version version = assembleInfo.Version;
+            AssemblyName assemblyName = new AssemblyName(assembly.FullName);
+            Version version = assemblyName.Version;
 
             //  build client with unified settings and deserializer as well
             //  mentioned from rest sharp wiki for json deserialization

@@ -427,7 +427,7 @@ namespace Elmebex.Wacs.Wave.TransactionServer.Util
                 // reader_offline, reader_online 
                 if (wacsEvent.eventCode == WacsEventCode.READER_OFFLINE || wacsEvent.eventCode == WacsEventCode.READER_ONLINE)
                 {
-                    // If readers then these id's are the door hardwrae index hence
+                    // If readers then these ids are the door hardware index
                     int index = wes.ioIndex;
                     Door door = _cacheManager.GetDoor(siteId, boardHardwareId, index);
 
